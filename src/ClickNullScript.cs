@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; its Start and Update are empty.
+/// </summary>
+public class ClickNullScript : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
