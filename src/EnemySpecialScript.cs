@@ -40,7 +40,7 @@ public class EnemySpecialScript : MonoBehaviour
 				{
 					return;
 				}
-				if (type == OS_GameplayClass.enemySpec.SpeedUpPower)
+				if (type == OS_GameplayClass.enemySpec.SpeedUp)
 				{
 					// Carriers of the speed-up power are excluded, and the flag keeps the buff
 					// from restarting its timer every step.
@@ -71,7 +71,7 @@ public class EnemySpecialScript : MonoBehaviour
 				}
 				else if (type == OS_GameplayClass.enemySpec.ShieldEnemies && !enemy.warriorFight && !enemy.iceActive && !enemy.enemyController.enemySpecial.shieldEnemys && !enemy.healthM.vanishRunning)
 				{
-					enemy.EnemyShieldRestart(on: true);
+					enemy.EnemyShieldRestart(act: true);
 				}
 			}
 			else if (type == OS_GameplayClass.enemySpec.AddHealthPower)

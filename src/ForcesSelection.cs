@@ -188,7 +188,7 @@ public class ForcesSelection : MonoBehaviour
                     chekingUnlockUpgrade = true;
                 }
 
-                if(selectionStatus == OS_GameplayClass.selection.TowerPoint && OS_ProcessorStatic.TowerManager.TowerPoint.TankTowerOption.towerRoot && !towersPointChecking)
+                if(selectionStatus == OS_GameplayClass.selection.Points && OS_ProcessorStatic.TowerManager.TowerPoint.TankTowerOption.towerRoot && !towersPointChecking)
                 {
                     StartCoroutine(TowerPoint());
                 }
@@ -205,7 +205,7 @@ public class ForcesSelection : MonoBehaviour
                     scaleLO = new Vector3(0.1f, 0.1f, 1);
                     extraScale = 0;
 
-                    if (selectionStatus == OS_GameplayClass.selection.TowerPoint)
+                    if (selectionStatus == OS_GameplayClass.selection.Points)
                     {
                         OS_ProcessorStatic.TowerManager.TowerPoint.radiusSupport.transform.localScale = scaleLO;
                         OS_ProcessorStatic.TowerManager.TowerPoint.mainRadiusSupport.transform.localScale = new Vector3(mainRadius / radius, mainRadius / radius, 1);
@@ -298,7 +298,7 @@ public class ForcesSelection : MonoBehaviour
     {
         towersPointChecking = true;
 
-        if(OS_ProcessorStatic.TowerManager.TowerPoint.TankTowerOption.towerType == OS_GameplayClass.forces.Tank)
+        if(OS_ProcessorStatic.TowerManager.TowerPoint.TankTowerOption.towerType == OS_GameplayClass.forces.Tanks)
         {
             towerActive = OS_GameplayClass.Upgrade.Tanks.towerActive;
             SetUpDic(OS_GameplayClass.Upgrade.Tanks.GetUpgradeDicInt("NeedToSpawnID").ToString());
@@ -505,7 +505,7 @@ public class ForcesSelection : MonoBehaviour
     {
         waitForRefresh = true;
 
-        if (selectionStatus == OS_GameplayClass.selection.TowerPoint)
+        if (selectionStatus == OS_GameplayClass.selection.Points)
         {
             OS_ProcessorStatic.towerPointSelect.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         }
@@ -574,7 +574,7 @@ public class ForcesSelection : MonoBehaviour
             OS_ProcessorStatic.TowerManager.TowerPoint.towersRadius.SetActive(false);
         }
 
-        if (selectionStatus == OS_GameplayClass.selection.TowerPoint)
+        if (selectionStatus == OS_GameplayClass.selection.Points)
         {
             if (Time.timeScale > 0)
             {

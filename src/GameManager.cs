@@ -1130,7 +1130,6 @@ public class GameManager : MonoBehaviour
         }
         serverDateTime = System.DateTime.Now;
         Debug.Log(serverDateTime);
-        threadConnect.Abort();
     }
 
     private IEnumerator ConnectUpdate()

@@ -182,7 +182,7 @@ public class GemsPurchaseList : MonoBehaviour
 			}
 			if(number > 0)
 			{
-				OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(166),GameManager.gManager.gemsTexture,gemsIcon) ;
+				OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(166),GameManager.gManager.gemsTexture,gemsIcon,0) ;
 			}
 		}
 		// Restored gems are added while startRestartGame is set, and a notice shows only when an
@@ -205,7 +205,7 @@ public class GemsPurchaseList : MonoBehaviour
 						{
 							gemsIcon[0] = "+" + OS_Purchase.restoryRgems.ToString();
 							gemsIcon[1] = "+" + OS_Purchase.restoryBgems.ToString();
-							OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(201),GameManager.gManager.gemsTexture,gemsIcon) ;
+							OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(201),GameManager.gManager.gemsTexture,gemsIcon,0) ;
 						}
 					}
 				}
@@ -226,7 +226,7 @@ public class GemsPurchaseList : MonoBehaviour
 						{
 							gemsIcon[0] = "+" + OS_Purchase.restoryRgems.ToString();
 							gemsIcon[1] = "+" + OS_Purchase.restoryBgems.ToString();
-							OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(200),GameManager.gManager.gemsTexture,gemsIcon) ;
+							OS_ProcessorStatic.MessageManager.ShowMessage(1,OS_GameplayClass.LanguagesTextAssets.GetText(73),OS_GameplayClass.LanguagesTextAssets.GetText(200),GameManager.gManager.gemsTexture,gemsIcon,0) ;
 						}
 					}
 				}
@@ -359,7 +359,7 @@ public class GemsPurchaseList : MonoBehaviour
 		for(int i = 1 ; i < 20 ; i ++ )
 		{
 			string key = "_ArenaPro" + i ;
-			score += OS_GameplayClass.Upgrade.GameInfo.GetDispalyScoreInfo(key) ;
+			score += OS_GameplayClass.Upgrade.GameInfo.GetDispalyScoreInfo(key, 0) ;
 		}
 		return score;
 	}

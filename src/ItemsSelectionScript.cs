@@ -1224,7 +1224,7 @@ public class ItemsSelectionScript : MonoBehaviour
 							Debug.Log("Start ID: " + OS_GameplayClass.Upgrade.ProfileStatus.profileID);
 							OS_OnlineClass.ArenaMode.ItemsManager.UseOfTools.StartUsingTools();
 							OS_GameplayClass.Upgrade.GameInfo.SaveNumber("ArenaHelp", 1);
-							component5.StartGemeManager(forceFinishGame: false);
+							component5.StartGemeManager(hunterMode: false);
 						}
 						return;
 					}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using OS_GameplayClass;
+using static OS_GameplayClass;
 public class LevelItemsManager : MonoBehaviour
 {
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using OS_GameplayClass;
+using static OS_GameplayClass;
+using Time = UnityEngine.Time;
 
 [System.Serializable]
 public class avagStars

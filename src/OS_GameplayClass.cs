@@ -379,6 +379,12 @@ public class OS_GameplayClass
         public static Transform[] rootPathsB;
         public static Transform[] rootPathsC;
         public static float movementRadius = 1f;
+        /// <summary>
+        /// Half width and half height (world units) of the play area in which aquarium fish take
+        /// random places: a 16:9 area, as fScreen.screenWH.
+        /// </summary>
+        public static float mapRangeX = 8f;
+        public static float mapRangeY = 4.5f;
         private static float pathMo;
         private static float pathSW;
 

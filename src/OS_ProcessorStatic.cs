@@ -46,7 +46,7 @@ public class OS_ProcessorStatic
 			// -- Tank Tower
 			public class TankTowerOption
 			{
-				public static OS_GameplayClass.forces towerType = OS_GameplayClass.forces.Tank;
+				public static OS_GameplayClass.forces towerType = OS_GameplayClass.forces.Tanks;
 				public static GameObject towerRoot;
 				public static GameObject towerOff;
 				public static GameObject towerLock;

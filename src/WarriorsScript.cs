@@ -107,7 +107,7 @@ delayReloadTime=OS_GameplayClass.Time.time();
 (tankManagment.body).gameObject.SetActive(true);
 if(tankManagment.loadUpgradeData)
 {
-if(itemsType==OS_GameplayClass.warriorEx.Tower && upgradeSupport)
+if(itemsType==OS_GameplayClass.warriorEx.Meats && upgradeSupport)
 {
 // Tower damage is 0.08 per upgrade level plus the extra share. Level 5 with extra 0.25 gives 0.4 +
 // 0.1 = 0.5. Health is 19 + max(1, level), so at least 20.

@@ -1,0 +1,4 @@
+// Imported by several scripts; nothing in it is used.
+namespace BelveniaDataClass
+{
+}

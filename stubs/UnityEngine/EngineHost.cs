@@ -1,0 +1,91 @@
+// Part of the stand-in for the Unity engine: the host's handle on it (scenes, frames, taps, keys, typed text).
+using System;
+using System.Net;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        private static bool started;
+
+        // At engine start the framework's WebRequest is pointed at GAME_SERVER_URL, as WWW is.
+        internal static void EnsureStarted()
+        {
+            if (started) return;
+            started = true;
+            string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            if (!string.IsNullOrEmpty(server)) WebRequest.DefaultWebProxy = new WebProxy(server);
+        }
+
+        public static void SetScenes(params (string name, Action build)[] scenes)
+        {
+            EnsureStarted();
+            Engine.scenes = scenes ?? new (string, Action)[0];
+        }
+
+        public static void Reset()
+        {
+            EnsureStarted();
+            Engine.ResetAll();
+        }
+
+        public static void LoadFirstScene()
+        {
+            EnsureStarted();
+            Application.LoadLevel(0);
+            if (Engine.scenes.Length > 0) Engine.LoadNowIfPending();
+            RunFrames(1);
+        }
+
+        public static void RunFrames(int n)
+        {
+            EnsureStarted();
+            for (int i = 0; i < n; i++) Engine.Frame();
+        }
+
+        public static void RunSeconds(float seconds)
+        {
+            EnsureStarted();
+            double end = Engine.unscaledTime + seconds - 1e-6;
+            while (Engine.unscaledTime < end) Engine.Frame();
+        }
+
+        public static bool RunUntil(Func<bool> done, float maxSeconds)
+        {
+            EnsureStarted();
+            double end = Engine.unscaledTime + maxSeconds - 1e-6;
+            while (!done() && Engine.unscaledTime < end) Engine.Frame();
+            return done();
+        }
+
+        public static bool QuitRequested
+        {
+            get { return Engine.quitRequested; }
+        }
+
+        public static void Tap(GameObject go)
+        {
+            Input.QueueTap(go, Vector2.zero, true);
+        }
+
+        public static void TapScreen(Vector2 screenPoint)
+        {
+            Input.QueueTap(null, screenPoint, false);
+        }
+
+        public static void PressKey(KeyCode key)
+        {
+            Input.QueueKey(key);
+        }
+
+        public static void PressGuiButton(string text)
+        {
+            GUI.pressedText = text;
+        }
+
+        public static void TypeText(string text)
+        {
+            TouchScreenKeyboard.Type(text);
+        }
+    }
+}
