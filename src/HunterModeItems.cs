@@ -136,7 +136,7 @@ public class HunterModeItems : MonoBehaviour
 			}
 			if (hunterItems.nextMapsGemsNumber)
 			{
-				hunterItems.nextMapsGemsNumber.text = GetTimeGems(shieldTimer).ToString();
+				hunterItems.nextMapsGemsNumber.text = OS_OnlineClass.GetValueInTime((int)(OS_OnlineClass.GetTotalSecondsStoreCompareFake(shieldTimer) / 3.95f)).ToString();
 			}
 		}
 	}

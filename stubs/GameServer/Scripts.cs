@@ -172,7 +172,7 @@ namespace GameServer
 	internal sealed class Scripts
 	{
 		/// <summary>The secret used when GAME_SECRET_KEY is unset.</summary>
-		public const string DefaultSecretKey = "local-secret-key";
+		public const string DefaultSecretKey = "game-secret-key";
 
 		// The scripts that list players keep 30 rows (HighscoreManager/ArenaManager totalLists).
 		private const int ListSize = 30;

@@ -13,10 +13,6 @@ namespace UnityEngine
         {
         }
 
-        public void Play(string stateName)
-        {
-        }
-
         public void StopRecording()
         {
         }

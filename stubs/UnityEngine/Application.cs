@@ -110,7 +110,7 @@ namespace UnityEngine
         {
         }
 
-        public bool isDone { get; internal set; }
+        internal bool isDone { get; set; }
 
         public float progress
         {

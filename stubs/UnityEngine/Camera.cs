@@ -11,7 +11,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Engine.LiveObjects())
+                foreach (GameObject go in Engine.Objects)
                 {
                     if (go.tag != "MainCamera" || !go.activeInHierarchy) continue;
                     Camera cam = go.GetComponent<Camera>();

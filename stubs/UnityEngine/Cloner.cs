@@ -82,15 +82,15 @@ namespace UnityEngine
         }
 
         // Unity copies what it serializes: the public fields of scripts; the engine's own
-        // parts keep all their state.
+        // parts (UnityEngine.UI's too) keep all their state.
         private static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
-            bool engineOwn = from is Object && !(from is MonoBehaviour);
+            bool engineOwn = from is Object && from.GetType().Assembly == typeof(Object).Assembly;
             for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsLiteral) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!engineOwn && !Serialized(f)) continue;
                     if (!engineOwn && !Serializable(f.FieldType)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map, engineOwn));
@@ -157,6 +157,43 @@ namespace UnityEngine
                     f.SetValue(made, CopyValue(f.GetValue(value), map, false));
                 }
             return made;
+        }
+
+        // A script loaded from a scene has every serialized field filled, as Unity's serializer leaves it:
+        // no null string, array, list or [Serializable] object (references to engine objects stay null).
+        internal static void FillSerializedDefaults(object obj, int depth)
+        {
+            if (obj == null || depth > 7) return;
+            for (Type t = obj.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || !Serialized(f) || !Serializable(f.FieldType) || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    object value = f.GetValue(obj);
+                    Type ft = f.FieldType;
+                    if (value == null)
+                    {
+                        if (ft == typeof(string)) value = "";
+                        else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                        else if (!ft.IsValueType && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                            value = Activator.CreateInstance(ft, true);
+                        else continue;
+                        f.SetValue(obj, value);
+                    }
+                    if (ft.IsArray || value is IList)
+                    {
+                        IList items = (IList)value;
+                        Type element = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                        if (element.IsValueType || typeof(Object).IsAssignableFrom(element)) continue;
+                        for (int i = 0; i < items.Count; i++)
+                        {
+                            if (items[i] == null && element == typeof(string)) items[i] = "";
+                            else if (items[i] == null && element.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                                items[i] = Activator.CreateInstance(element, true);
+                            FillSerializedDefaults(items[i], depth + 1);
+                        }
+                    }
+                    else if (!ft.IsValueType && ft != typeof(string)) FillSerializedDefaults(value, depth + 1);
+                }
         }
     }
 }

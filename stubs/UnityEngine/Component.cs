@@ -36,21 +36,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
     }
 
     public class Behaviour : Component
@@ -66,11 +51,6 @@ namespace UnityEngine
                 enabledFlag = value;
                 Lifecycle.EnabledChanged(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledFlag && owner != null && owner.activeInHierarchy; }
         }
     }
 }

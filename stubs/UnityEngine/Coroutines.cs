@@ -23,10 +23,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -55,10 +51,10 @@ namespace UnityEngine
         internal Coroutines.Wait wait;
         internal int waitFrame;
         internal int waitPhase;
-        internal int waitFixedStep;
         internal double waitUntil;
         internal Func<bool> waitDone;
         internal bool finished;
+        internal readonly List<Coroutine> waiters = new List<Coroutine>();
 
         internal Coroutine()
         {
@@ -67,7 +63,7 @@ namespace UnityEngine
 
     internal static class Coroutines
     {
-        internal enum Wait { Normal, Seconds, Until, EndOfFrame, FixedUpdate }
+        internal enum Wait { Normal, Seconds, Until, EndOfFrame }
 
         private static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -76,7 +72,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (!owner.owner.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             Coroutine co = new Coroutine();
@@ -110,24 +106,28 @@ namespace UnityEngine
                 if (!more)
                 {
                     co.stack.Pop();
-                    if (co.stack.Count == 0) { Finish(co); return; }
+                    if (co.stack.Count == 0)
+                    {
+                        Finish(co);
+                        ResumeWaiters(co);
+                        return;
+                    }
                     continue;
                 }
                 object y = top.Current;
                 co.waitFrame = Engine.frameCount;
                 co.waitPhase = Engine.phase;
-                co.waitFixedStep = Engine.fixedStepCount;
                 if (y is WaitForSeconds)
                 {
                     co.wait = Wait.Seconds;
                     co.waitUntil = Engine.time + ((WaitForSeconds)y).seconds;
                 }
                 else if (y is WaitForEndOfFrame) co.wait = Wait.EndOfFrame;
-                else if (y is WaitForFixedUpdate) co.wait = Wait.FixedUpdate;
                 else if (y is Coroutine)
                 {
                     Coroutine other = (Coroutine)y;
                     if (other.finished) continue;
+                    other.waiters.Add(co);
                     co.wait = Wait.Until;
                     co.waitDone = () => other.finished;
                 }
@@ -159,8 +159,6 @@ namespace UnityEngine
                     return phase == Wait.Normal && co.waitDone();
                 case Wait.EndOfFrame:
                     return phase == Wait.EndOfFrame && (Engine.frameCount > co.waitFrame || co.waitPhase < Engine.PhaseEndOfFrame);
-                case Wait.FixedUpdate:
-                    return phase == Wait.FixedUpdate && Engine.fixedStepCount > co.waitFixedStep;
             }
             return false;
         }
@@ -184,6 +182,14 @@ namespace UnityEngine
                 }
                 if (ready) Step(co);
             }
+        }
+
+        // A coroutine that ran to its end lets those waiting for it go on at once, in the same frame.
+        private static void ResumeWaiters(Coroutine done)
+        {
+            foreach (Coroutine w in done.waiters.ToArray())
+                if (!w.finished && w.wait == Wait.Until && w.waitDone()) Step(w);
+            done.waiters.Clear();
         }
 
         private static void Finish(Coroutine co)

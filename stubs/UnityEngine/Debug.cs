@@ -20,7 +20,7 @@ namespace UnityEngine
             Write(LogType.Error, "[Error] ", message, null);
         }
 
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
         {
             Write(LogType.Exception, "[Exception] ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
             Console.Out.WriteLine(exception.StackTrace);
@@ -41,7 +41,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4

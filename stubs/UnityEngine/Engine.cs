@@ -15,12 +15,10 @@ namespace UnityEngine
         internal static double time;
         internal static double unscaledTime;
         internal static double fixedTime;
-        internal static double levelLoadTime;
         internal static float timeScale = 1f;
         internal static float fixedDeltaTime = 0.02f;
         internal static int frameCount;
         internal static bool inFixedStep;
-        internal static int fixedStepCount;
 
         // Where the frame is: used by coroutines waiting for the end of the frame.
         internal static int phase;
@@ -45,23 +43,26 @@ namespace UnityEngine
             if (building && built != null) built.Add(go);
         }
 
+        // The objects alive, in the order they were made: only for looking, not while scripts run.
+        internal static List<GameObject> Objects
+        {
+            get { return objects; }
+        }
+
+        // A copy to go through while scripts run and may make or destroy objects.
+        // A prefab is an asset, not a scene object: no messages, not found, only copied by Instantiate.
+        internal static void Unregister(GameObject go)
+        {
+            objects.Remove(go);
+            if (built != null) built.Remove(go);
+        }
+
         internal static List<GameObject> LiveObjects()
         {
             List<GameObject> live = new List<GameObject>(objects.Count);
             foreach (GameObject go in objects)
                 if (!go.isDestroyed) live.Add(go);
             return live;
-        }
-
-        internal static IEnumerable<Object> FindObjects(Type type, bool firstOnly)
-        {
-            foreach (GameObject go in LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) yield return go;
-                foreach (Component c in go.parts.ToArray())
-                    if (type.IsInstanceOfType(c)) yield return c;
-            }
         }
 
         // ---- destroy ----
@@ -176,7 +177,6 @@ namespace UnityEngine
                 if (!go.isDestroyed && go.transform.parentTransform == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = index;
             loadedLevelName = scenes[index].name;
-            levelLoadTime = time;
             built = new List<GameObject>();
             building = true;
             try
@@ -193,6 +193,9 @@ namespace UnityEngine
             }
             List<GameObject> made = built;
             built = null;
+            foreach (GameObject go in made)
+                foreach (Component c in go.parts)
+                    if (c is MonoBehaviour) Cloner.FillSerializedDefaults(c, 0);
             foreach (GameObject go in made)
                 if (!go.isDestroyed && go.activeInHierarchy) Lifecycle.WakeBuilt(go);
         }
@@ -213,13 +216,11 @@ namespace UnityEngine
             {
                 steps++;
                 fixedTime += fixedDeltaTime;
-                fixedStepCount++;
                 inFixedStep = true;
                 try
                 {
                     Lifecycle.Broadcast("FixedUpdate");
                     Physics2D.Step();
-                    Coroutines.Resume(Coroutines.Wait.FixedUpdate);
                 }
                 finally
                 {
@@ -260,11 +261,10 @@ namespace UnityEngine
             pendingDestroy.Clear();
             Coroutines.Clear();
             Invokes.Clear();
-            time = unscaledTime = fixedTime = levelLoadTime = 0;
+            time = unscaledTime = fixedTime = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
-            fixedStepCount = 0;
             loadedLevel = -1;
             loadedLevelName = "";
             pendingLoad = -1;
@@ -275,6 +275,12 @@ namespace UnityEngine
             Input.ResetState();
             Physics2D.ResetState();
             TouchScreenKeyboard.ResetState();
+            GUI.pressedText = null;
+            Screen.screenWidth = 1280;
+            Screen.screenHeight = 720;
+            AudioListener.pause = false;
+            QualitySettings.masterTextureLimit = 0;
+            Application.logCallback = null;
             Random.InitState(0);
             PlayerPrefs.Reload();
         }

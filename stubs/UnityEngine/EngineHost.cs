@@ -7,14 +7,21 @@ namespace UnityEngine
     public static class EngineHost
     {
         private static bool started;
+        private static IWebProxy frameworkProxy;
 
-        // At engine start the framework's WebRequest is pointed at GAME_SERVER_URL, as WWW is.
-        internal static void EnsureStarted()
+        private static void EnsureStarted()
         {
             if (started) return;
             started = true;
+            frameworkProxy = WebRequest.DefaultWebProxy;
+            PointWebRequest();
+        }
+
+        // At engine start (and at each Reset) the framework's WebRequest is pointed at GAME_SERVER_URL, as WWW is.
+        private static void PointWebRequest()
+        {
             string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-            if (!string.IsNullOrEmpty(server)) WebRequest.DefaultWebProxy = new WebProxy(server);
+            WebRequest.DefaultWebProxy = string.IsNullOrEmpty(server) ? frameworkProxy : new WebProxy(server);
         }
 
         public static void SetScenes(params (string name, Action build)[] scenes)
@@ -23,9 +30,19 @@ namespace UnityEngine
             Engine.scenes = scenes ?? new (string, Action)[0];
         }
 
+        // A prefab asset the scene refers to: its scripts don't run and Find doesn't see it; Instantiate copies it.
+        public static GameObject Prefab(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.isAsset = true;
+            Engine.Unregister(go);
+            return go;
+        }
+
         public static void Reset()
         {
             EnsureStarted();
+            PointWebRequest();
             Engine.ResetAll();
         }
 

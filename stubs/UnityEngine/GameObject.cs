@@ -9,12 +9,9 @@ namespace UnityEngine
         internal readonly List<Component> parts = new List<Component>();
         internal bool activeFlag = true;
         internal bool keepOnLoad;
+        internal bool isAsset;
         private string tagName = "Untagged";
         private readonly Transform ownTransform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -41,7 +38,7 @@ namespace UnityEngine
             set { tagName = value; }
         }
 
-        public int layer { get; set; }
+        internal int layer { get; set; }
 
         public bool activeSelf
         {
@@ -53,7 +50,7 @@ namespace UnityEngine
             get
             {
                 for (Transform t = ownTransform; t != null; t = t.parentTransform)
-                    if (!t.owner.activeFlag) return false;
+                    if (!t.owner.activeFlag || t.owner.isAsset) return false;
                 return true;
             }
         }
@@ -76,14 +73,6 @@ namespace UnityEngine
             foreach (Component c in parts)
                 if (c is T) return (T)(object)c;
             return default(T);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in parts)
-                if (c is T) found.Add((T)(object)c);
-            return found.ToArray();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -116,13 +105,14 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.owner = this;
             parts.Add(c);
+            if (!Engine.building && c is MonoBehaviour) Cloner.FillSerializedDefaults(c, 0);
             Lifecycle.Added(c);
             return c;
         }
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.Objects)
             {
                 if (!go.activeInHierarchy) continue;
                 if (name.IndexOf('/') < 0)
@@ -139,20 +129,15 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag)
         {
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.Objects)
                 if (go.activeInHierarchy && go.tagName == tag) return go;
             return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.Objects)
                 if (go.activeInHierarchy && go.tagName == tag) found.Add(go);
             return found.ToArray();
         }

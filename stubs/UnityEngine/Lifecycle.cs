@@ -64,7 +64,7 @@ namespace UnityEngine
         internal static List<MonoBehaviour> Running()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.Objects)
                 foreach (Component c in go.parts)
                 {
                     MonoBehaviour mb = c as MonoBehaviour;

@@ -1,6 +1,4 @@
-// Part of the stand-in for the Unity engine: UnityEngine.Object, Unity's null rules, Destroy, Instantiate, Find.
-using System;
-using System.Collections.Generic;
+// Part of the stand-in for the Unity engine: UnityEngine.Object, Unity's null rules, Destroy, Instantiate.
 
 namespace UnityEngine
 {
@@ -73,11 +71,6 @@ namespace UnityEngine
             Engine.Destroy(obj, 0f);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -103,17 +96,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, position, rotation);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindObjects(type, true)) return o;
-            return null;
         }
     }
 }

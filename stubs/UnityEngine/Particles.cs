@@ -15,11 +15,6 @@ namespace UnityEngine
 
         public float emissionRate { get; set; } = 10f;
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public void Play()
         {
             Play(true);
@@ -49,7 +44,7 @@ namespace UnityEngine
 
         private void ForChildren(System.Action<ParticleSystem> act)
         {
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
+            foreach (ParticleSystem p in gameObject.GetComponentsInChildren<ParticleSystem>(true))
                 if (p != this) act(p);
         }
     }

@@ -86,12 +86,6 @@ namespace UnityEngine
     {
         private int mask;
 
-        public int value
-        {
-            get { return mask; }
-            set { mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.mask;
@@ -139,7 +133,7 @@ namespace UnityEngine
         private static List<Collider2D> LiveColliders()
         {
             List<Collider2D> list = new List<Collider2D>();
-            foreach (GameObject go in Engine.LiveObjects())
+            foreach (GameObject go in Engine.Objects)
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.parts)

@@ -39,7 +39,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Save()
+        internal static void Save()
         {
             Dictionary<string, JsonElement> v = Values;
             Directory.CreateDirectory(Path.GetDirectoryName(file));

@@ -6,6 +6,8 @@ namespace UnityEngine
     {
         private bool rendererEnabled = true;
         private Material shared;
+        // A copy made by Instantiate shares the material until its own first use of material.
+        [System.NonSerialized]
         private bool ownMaterial;
 
         public bool enabled
@@ -78,9 +80,9 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        private readonly string content;
+        private string content;
 
-        public TextAsset() : this("")
+        private TextAsset() : this("")
         {
         }
 

@@ -1,10 +1,9 @@
 // Part of the stand-in for the Unity engine: Transform, the hierarchy and local/world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> childList = new List<Transform>();
@@ -32,7 +31,7 @@ namespace UnityEngine
             set { localPos = value; }
         }
 
-        public Quaternion localRotation
+        internal Quaternion localRotation
         {
             get { return localRot; }
             set { localRot = Usable(value); }
@@ -72,7 +71,7 @@ namespace UnityEngine
             set { localRot = Usable(Quaternion.Euler(value)); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : TransformMath.Scale(parentTransform.lossyScale, localScl); }
         }
@@ -82,23 +81,13 @@ namespace UnityEngine
             get { return rotation * Vector3.up; }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             Vector3 p = localPos + localRot * TransformMath.Scale(localScl, position);
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 position)
+        internal Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = parentTransform == null ? position : parentTransform.InverseTransformPoint(position);
             p = TransformMath.Inverse(localRot) * (p - localPos);
@@ -110,14 +99,9 @@ namespace UnityEngine
             return b == 0f ? 0f : a / b;
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
+        internal Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
         }
 
         public void Translate(Vector3 translation, Space relativeTo)
@@ -126,31 +110,9 @@ namespace UnityEngine
             else position = position + TransformDirection(translation);
         }
 
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRot * q;
-            else rotation = q * rotation;
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+            localRot = Usable(localRot * Quaternion.Euler(xAngle, yAngle, zAngle));
         }
 
         public void LookAt(Transform target)
@@ -170,7 +132,7 @@ namespace UnityEngine
             SetParent(parent, true);
         }
 
-        public void SetParent(Transform parent, bool worldPositionStays)
+        internal void SetParent(Transform parent, bool worldPositionStays)
         {
             if (parent == parentTransform) return;
             for (Transform t = parent; t != null; t = t.parentTransform)
@@ -202,42 +164,11 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return childList.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return childList[index];
-        }
-
-        public bool IsChildOf(Transform parent)
+        internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
                 if (t == parent) return true;
             return false;
-        }
-
-        // Find by child name, or by a path of names separated by '/', among the children only.
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                Transform next = null;
-                foreach (Transform c in t.childList)
-                    if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(childList).GetEnumerator();
         }
 
         // GameObject.Find with a path: the names must match from this object upwards; a leading '/' means a root.

@@ -39,7 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : CustomYieldInstruction, IDisposable
+    public sealed class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false, UseCookies = false })
         {
@@ -50,22 +50,15 @@ namespace UnityEngine
         private byte[] body = new byte[0];
         private string failure;
 
-        public WWW(string url) : this(url, (WWWForm)null)
-        {
-        }
-
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             string target = Redirect(url);
             byte[] post = form == null ? null : form.data;
             request = Task.Run(() => Send(target, post));
         }
 
-        public string url { get; private set; }
-
         // The reply is waited for here, so a script sees the request done the first time it looks.
-        public bool isDone
+        internal bool isDone
         {
             get
             {
@@ -88,7 +81,7 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
+        internal byte[] bytes
         {
             get
             {
@@ -110,10 +103,6 @@ namespace UnityEngine
         public int bytesDownloaded
         {
             get { return bytes.Length; }
-        }
-
-        public void Dispose()
-        {
         }
 
         private void Send(string target, byte[] post)
