@@ -20,29 +20,23 @@ public static class GameScenes
         EngineHost.SetScenes(scenes);
     }
 
-    // Scene 0: the boot script moves on to the next scene by itself; the Play Games save and load managers start
-    // here, so the cloud store is there before the menu's first save.
+    // Scene 0: the boot script moves on to the next scene by itself. The Play Games save and load managers sit on
+    // the ad plugin's object, which keeps itself alive across scenes: they are there before the menu's first save.
     private static void Boot()
     {
         new GameObject("ConnectionManager").AddComponent<ConnctionScript>();
-        PlayGamesManagers();
+        GameObject services = new GameObject("Services");
+        services.AddComponent<GoogleGameSave>();
+        GameObject coEvent = new GameObject("CoEvent");
+        coEvent.transform.SetParent(services.transform);
+        services.AddComponent<GoogleLoadManager>().coEvent = coEvent;
+        services.AddComponent<AdadPlugin>();
     }
 
-    private static void PlayGamesManagers()
-    {
-        new GameObject("GoogleGameSave").AddComponent<GoogleGameSave>();
-        new GameObject("GoogleLoadManager").AddComponent<GoogleLoadManager>().coEvent = new GameObject("CoEvent");
-    }
-
-    // Scene 1 (menu) and 2 (levels map): the Play Games save and load managers, GameManager, the camera with
-    // TouchManagment, the music manager and the ad plugin.
+    // Scene 1 (menu) and 2 (levels map): GameManager (which brings in the music manager) and the camera with
+    // TouchManagment.
     private static void Menu(bool mainMenu)
     {
-        if (mainMenu)
-        {
-            PlayGamesManagers();
-            new GameObject("AdadPlugin").AddComponent<AdadPlugin>();
-        }
         GameManager gm = NewGameManager();
         gm.mainMenu = mainMenu;
         gm.mainMap = !mainMenu;
@@ -62,11 +56,13 @@ public static class GameScenes
         lp.activeContinue.SetActive(false);
     }
 
-    // Scenes 4 and up: a level, with its GameManager and the camera with TouchManagment.
+    // Scenes 4 and up: a level, with its GameManager, the camera with TouchManagment and the castle (tagged
+    // "player", which GameManager's Awake looks for and the enemies swim to).
     private static void Level()
     {
         NewGameManager();
         Camera();
+        new GameObject("Castle").tag = "player";
     }
 
     private static GameManager NewGameManager()

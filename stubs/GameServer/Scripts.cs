@@ -3,8 +3,8 @@
 // table, the members who are the "arenamode_list" players, purchases, donations, messages, hunter
 // players and their leagues), in the exact text the game's parser for that reply reads. Hashes are
 // checked with the game's secret setting (lower-case hex MD5, as OS_OnlineClass.Md5Sum). Dates are sent
-// as "MM/dd/yyyy HH:mm:ss" (invariant culture, local time), the form DateTime.ToString() gives in the
-// invariant culture, which the callers read back with OS_OnlineClass.GetConvertDateStringToDateTime.
+// as "yyyy-MM-dd HH:mm:ss" (local time), the server form OS_OnlineClass.GetConvertDateStringToDateTime
+// reads whatever the device's culture.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -874,7 +874,7 @@ namespace GameServer
 
 		public static string DateText(DateTime t)
 		{
-			return t.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+			return t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 		}
 
 		public static string Md5(string text)

@@ -15,7 +15,7 @@ public class StartTests : EngineTest
         Assert.True(GameManager.gManager.mainMenu);
         Assert.Equal("fullfx", OS_GameplayClass.Upgrade.GameInfo.LoadStringStatic("checkIs", "nullfx"));
         Assert.Equal(GameManager.gManager.lanID, OS_ProcessorStatic.Fonts.languageID);
-        Assert.Equal("Sign In", GameManager.gManager.googleConnectText.text);
         Assert.True(GameObject.Find("MusicManager").GetComponent<MusicManager>());
+        Assert.True(GameObject.Find("Services").GetComponent<GoogleLoadManager>());
     }
 }

@@ -105,7 +105,7 @@ namespace Soomla.Store.Example
 
 
 			// Passes the virtual item ID, such as "a_redgems", not the market product ID.
-			OS_Purchase.OnPurchase(payload,orderId,purchaseToken,pvi.ItemId);
+			OS_Purchase.OnPurchase(payload,purchaseToken,orderId,pvi.ItemId);
 
 
 

@@ -1,0 +1,244 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Arena = OS_OnlineClass.ArenaMode;
+using Energy = OS_OnlineClass.ArenaMode.OtherPlayerFighting.EnergyClass;
+
+// Jobs 19, 20, 21: the arena through the scripts that call OS_OnlineClass.ArenaMode. The arena window and the
+// rank list sit on inactive objects (their OnEnable asks the server); the buttons on them are tapped as in the game.
+public class ArenaTests : EngineTest
+{
+    private readonly GameObject arena;
+    private readonly GameObject gemShop;
+
+    public ArenaTests()
+    {
+        // The Play Games save and load managers that every save goes through, as the start has them.
+        new GameObject("GoogleGameSave").AddComponent<GoogleGameSave>();
+        new GameObject("GoogleLoadManager").AddComponent<GoogleLoadManager>();
+        EngineHost.RunFrames(1);
+        arena = Hidden("Arena");
+        gemShop = Hidden("GemShop");
+        OS_GameplayClass.Upgrade.GameInfo.scrollBarActive = false;
+        OS_ProcessorStatic.MessageManager.activeMode = false;
+        OS_ListScores.mainShopGemsTrans = gemShop;
+        Blanks(arena.AddComponent<ArenaManager>().equipmentsShop);
+        Arena.LoadAllArena();
+    }
+
+    private static GameObject Hidden(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    // Empty panels become hidden blank objects, empty texts blank texts (no Persian table: the text goes as it is).
+    private static void Blanks(object holder)
+    {
+        foreach (FieldInfo f in holder.GetType().GetFields())
+        {
+            if ((UnityEngine.Object)(f.GetValue(holder) as UnityEngine.Object)) continue;
+            if (f.FieldType == typeof(GameObject)) f.SetValue(holder, Hidden(f.Name));
+            if (f.FieldType != typeof(PersianTextFixed)) continue;
+            GameObject go = Hidden(f.Name);
+            go.AddComponent<TextMesh>();
+            PersianTextFixed text = go.AddComponent<PersianTextFixed>();
+            text.persianActive = false;
+            go.SetActive(true);
+            f.SetValue(holder, text);
+        }
+    }
+
+    private static ItemsSelectionScript Button(int id, GameObject target, string strExtra = "")
+    {
+        ItemsSelectionScript b = new GameObject("Button_" + id).AddComponent<ItemsSelectionScript>();
+        b.id = id;
+        b.target = target;
+        b.strExtra = strExtra;
+        return b;
+    }
+
+    private static void Tap(ItemsSelectionScript b)
+    {
+        EngineHost.Tap(b.gameObject);
+        EngineHost.RunFrames(2);
+    }
+
+    private static string Saved(string key)
+    {
+        return OS_GameplayClass.Upgrade.GameInfo.LoadString(key, string.Empty);
+    }
+
+    // A shop slot as the shop list saves it ([tool id], [percent power]], [uses]), bought with the buy button
+    // that ExtraPowerOption fills (slot|price|gem type 0 = blue).
+    private void BuyTool(int slot, int price, string entry)
+    {
+        OS_GameplayClass.Upgrade.GameInfo.SaveString("_Arena_ListToolsShop_0" + slot, entry);
+        ItemsSelectionScript buy = Button(7300, arena, slot + "|" + price + "|0");
+        buy.itemType = 1;
+        Tap(buy);
+    }
+
+    // The arena challenge's start button (930): the fight costs its energy and the equipped tools go in use;
+    // the level object found for the chosen level opens it.
+    private static void StartFight()
+    {
+        GameObject camera = Hidden("Camera");
+        camera.AddComponent<TouchManagment>();
+        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 5;
+        OS_GameplayClass.Upgrade.LevelsStatus.SetLevelDic("SelectLevelID", "1");
+        new GameObject("_gui_level_1").AddComponent<GameStarsManager>();
+        Tap(Button(930, camera));
+    }
+
+    // Jobs 19, 20: a new profile has 25 blue gems; a buy spends them and is saved; a buy, or a shop refresh
+    // (7 blue gems), that the balance cannot pay is refused and opens the gem shop on its blue tab.
+    [Fact]
+    public void ToolsShopBuySpendsBlueGemsAndAShortBuyOpensTheGemShop()
+    {
+        Assert.Equal(25, Arena.GetBlueGems());
+        BuyTool(2, 20, "[7]\n[20]]\n[10]");
+        Assert.Equal(5, Arena.GetBlueGems());
+        Assert.False(gemShop.activeSelf);
+
+        OS_GameplayClass.Upgrade.GemManager.gemsType = 0;
+        BuyTool(3, 20, "[5]\n[10]]\n[10]");
+        Assert.True(gemShop.activeSelf);
+        Assert.Equal(1, OS_GameplayClass.Upgrade.GemManager.gemsType);
+        Assert.Equal("[5]\n[10]]\n[10]", Saved("_Arena_ListToolsShop_03"));
+
+        gemShop.SetActive(false);
+        OS_GameplayClass.Upgrade.GameInfo.SaveNumber("_Arena_ListToolsShop_Total", 1);
+        Tap(Button(7320, arena));
+        Assert.True(gemShop.activeSelf);
+        Assert.Equal(1, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_Arena_ListToolsShop_Total", -1));
+
+        Arena.LoadAllArena();
+        Assert.Equal(5, Arena.GetBlueGems());
+    }
+
+    // Job 20: a bought tool lands in the inventory, is dragged onto an equipment slot, and once the fight starts
+    // the tower it belongs to (tool 7, the tank tower) reads its power: +20% damage; the fight spends one use.
+    [Fact]
+    public void ABoughtToolEquippedForTheFightRaisesItsTowersDamage()
+    {
+        Arena.ItemsManager.UseOfTools.ClearTools();
+        BuyTool(4, 10, "[7]\n[20]]\n[10]");
+        Assert.Equal("[7]\n[20]]\n[10]", Saved("_Arena_ListTools_00"));
+        Assert.Equal(string.Empty, Saved("_Arena_ListToolsShop_04"));
+
+        GameObject slots = Hidden("Equipments");
+        DragItems drag = slots.AddComponent<DragItems>();
+        drag.arenaRoot = arena;
+        drag.startSelect = Button(7310, arena).gameObject;
+        drag.boxVector = new Vector2(1f, 1f);
+        Blanks(drag);
+        slots.SetActive(true);
+        // The inventory item as ToolsPurchase fills it: slot|uses|gems|tool id|list|percent|gem type|text.
+        ItemsSelectionScript item = Button(0, null, "0|10|10|7|0|20|0|20%");
+        item.camDraging = new GameObject("DragCamera").AddComponent<Camera>();
+        Tap(item);
+        Assert.Same(slots.transform, item.transform.parent);
+        Assert.Equal(0, item.itemsID);
+
+        float plain = new GameObject("Tower").AddComponent<TowerDefenseScript>().tankManagment.damageAmount;
+        StartFight();
+        float armed = new GameObject("Tower").AddComponent<TowerDefenseScript>().tankManagment.damageAmount;
+        Assert.Equal(plain * 1.2f, armed, 3);
+        Assert.Equal("[7]\n[20]]\n[9]", Saved("_Arena_ListTools_00"));
+    }
+
+    // Job 19: with a rival chosen, the fight button opens the start panel when the energy is there; the start
+    // costs 2 of the 10; a point comes back each 15 minutes of server time, never past the maximum.
+    [Fact]
+    public void AFightCostsEnergyWhichComesBackWithTheMinutesUpToItsMaximum()
+    {
+        DateTime date = new DateTime(2024, 5, 1, 12, 0, 0);
+        OS_OnlineClass.ServerUpdate.lastUpdateDateServer = date;
+        Energy.UpdateTime();
+        Assert.Equal(10, Energy.GetEnergyNumberByMinutes());
+
+        Arena.OtherPlayerFighting.selectThePlayer = true;
+        ItemsSelectionScript fight = Button(7100, null);
+        fight.selectItem = Hidden("StartPanel");
+        Tap(fight);
+        Assert.True(fight.selectItem.activeSelf);
+        StartFight();
+        Assert.Equal(8, Energy.GetEnergyNumberByMinutes());
+
+        OS_OnlineClass.ServerUpdate.lastUpdateDateServer = date.AddMinutes(15);
+        Assert.Equal(9, Energy.GetEnergyNumberByMinutes());
+        Assert.Equal("15:00", Energy.TimerForAnyEnergy());
+        OS_OnlineClass.ServerUpdate.lastUpdateDateServer = date.AddHours(2);
+        Assert.Equal(10, Energy.GetEnergyNumberByMinutes());
+        Assert.Equal("-:-", Energy.TimerForAnyEnergy());
+    }
+
+    // Job 19: the finish panel of a won arena fight adds its XP; crossing the 1000 XP of level 0 raises the
+    // arena level, pays a blue gem for it beside the win's, and the bar counts up to the new level.
+    [Fact]
+    public void AWonFightsXPRaisesTheArenaLevelAtTheThreshold()
+    {
+        Arena.SetXpByProgress(900, 0);
+        Assert.Equal(0, Arena.levelUpID);
+        ItemsSelectionScript challenge = Button(920, Hidden("Challenge"));
+        challenge.number = 1;
+        challenge.valveNumber = 1;
+        Tap(challenge);
+        OS_ListScores.HighscoreInTime.StartHighscore();
+        for (int i = 0; i < 10; i++) OS_ListScores.HighscoreInTime.SetScoreInTime(1);
+        Arena.RevengeManager.revengeStartFight = false;
+        OS_GameplayClass.Upgrade.Enemy.StaticFishProcessor.globalFactorEnemyHPEasyFirstLevelIsDone = false;
+        int blueGems = Arena.GetBlueGems();
+
+        GameObject panel = Hidden("LevelComplete");
+        LevelCompleteManager finish = panel.AddComponent<LevelCompleteManager>();
+        Blanks(finish.finishMode);
+        Blanks(finish.arenaHighscore);
+        panel.SetActive(true);
+        EngineHost.RunSeconds(3f);
+
+        Assert.Equal(1, Arena.levelUpID);
+        Assert.True(Arena.GetCurrentXP() > 1000);
+        Assert.Equal(Arena.GetCurrentXP() - 1000, Arena.levelUpXP);
+        Assert.Equal("+1", finish.arenaHighscore.hud_arena_levelup_addgems.text);
+        Assert.Equal(blueGems + 2, Arena.GetBlueGems());
+        Assert.Equal("1", finish.arenaHighscore.hud_arena_levelup.text);
+    }
+
+    // Job 21: a revenge row hands its record (rank, id, name, highscore, level, items, main id) to the revenge
+    // manager; the revenge button reads it back for the fight; the rank list's reconnect clears it by Restart.
+    [Fact]
+    public void ARevengeRecordIsReadBackForTheFightAndRestartClearsIt()
+    {
+        OS_GameplayClass.Upgrade.ProfileStatus.profileID = 0;
+        OS_GameplayClass.Upgrade.ProfileStatus.CurrentHighscoreSafeStorePlayer(1000);
+        GameObject ranks = Hidden("Ranks");
+        ranks.AddComponent<HighscoreManager>();
+        ItemsSelectionScript row = Button(7400, ranks, "3[*S*]77[*S*]Rival[*S*]5000[*S*]4[*S*]0720[*S*]12");
+        row.selectItem = Hidden("RowMark");
+        Tap(row);
+        Assert.True(Arena.RevengeManager.revengeActive);
+        Assert.Equal(77, Arena.RevengeManager.GetRevengeDicInt("RevengePlayerID"));
+        Assert.Equal("Rival", Arena.RevengeManager.revengePlayerName);
+        Assert.True(Arena.RevengeManager.GetRevengeDicInt("RevengeCollectXP") > 175);
+
+        ItemsSelectionScript revenge = Button(7101, null);
+        revenge.selectItem = Hidden("StartPanel");
+        Tap(revenge);
+        Assert.True(revenge.selectItem.activeSelf);
+        Assert.True(Arena.RevengeManager.revengeStartFight);
+        Assert.Equal(Energy.energyForAnyRevengeSupport, Energy.currentReduceEnergy);
+        Assert.Equal(5000, OS_GameplayClass.Upgrade.ProfileStatus.GetCurrentHighscoreSafeStore());
+        Assert.Equal(77, Arena.RevengeManager.GetRevengeDicInt("RevengeProfileID"));
+
+        Tap(Button(301, ranks));
+        Assert.False(Arena.RevengeManager.revengeActive);
+        Assert.False(Arena.RevengeManager.revengeStartFight);
+        Assert.Equal(string.Empty, Arena.RevengeManager.revengePlayerName);
+        Assert.Equal(0, Arena.RevengeManager.GetRevengeDicInt("RevengePlayerID"));
+        Assert.Equal(0, Arena.RevengeManager.GetRevengeDicInt("RevengeCollectXP"));
+    }
+}
