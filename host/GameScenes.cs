@@ -73,6 +73,11 @@ public static class GameScenes
         gm.achievementText = new[] { new TextAsset(""), new TextAsset("") };
         gm.googleConnectText = new GameObject("GoogleConnectText").AddComponent<UnityEngine.UI.Text>();
         gm.MessageManager = new GameObject("MessageManager");
+        gm.SFX_Items = gm.gameObject.AddComponent<AudioSource>();
+        gm.SFX_Items_b = gm.gameObject.AddComponent<AudioSource>();
+        gm.SFX_Shooting = gm.gameObject.AddComponent<AudioSource>();
+        gm.SFX_Destroy = gm.gameObject.AddComponent<AudioSource>();
+        gm.SFX_Lose = gm.gameObject.AddComponent<AudioSource>();
         gm.musicPrefab = EngineHost.Prefab("MusicManager");
         gm.musicPrefab.AddComponent<AudioSource>();
         gm.musicPrefab.AddComponent<MusicManager>();

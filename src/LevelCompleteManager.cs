@@ -266,10 +266,10 @@ public class LevelCompleteManager : MonoBehaviour
 	
 	private void AddScoreFromVotes()
 	{
-		int VOPGValue = OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_VoteOfGame",0);
+		int VOPGValue = OS_GameplayClass.Upgrade.GameInfo.LoadNumberStatic("_VoteOfGame",0);
 		// -9999 in "_VoteOfGame" stops the counter from growing.
 		if(VOPGValue==-9999)return;
-		OS_GameplayClass.Upgrade.GameInfo.SaveNumber("_VoteOfGame",VOPGValue+1);
+		OS_GameplayClass.Upgrade.GameInfo.SaveNumberStatic("_VoteOfGame",VOPGValue+1);
 		Debug.Log("Vote From Win: "+(VOPGValue+1));
 	}
 	

@@ -105,7 +105,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.owner = this;
             parts.Add(c);
-            if (!Engine.building && c is MonoBehaviour) Cloner.FillSerializedDefaults(c, 0);
+            if (c is MonoBehaviour) Cloner.FillSerializedDefaults(c, 0);
             Lifecycle.Added(c);
             return c;
         }
