@@ -53,6 +53,7 @@ public static class GameScenes
         new GameObject("Hint").transform.SetParent(lp.randomHint.transform);
         lp.loadingBar = new GameObject("LoadingBar");
         lp.activeContinue = new GameObject("Continue");
+        lp.activeContinue.transform.SetParent(page.transform);
         lp.activeContinue.SetActive(false);
     }
 
@@ -78,6 +79,8 @@ public static class GameScenes
         gm.SFX_Shooting = gm.gameObject.AddComponent<AudioSource>();
         gm.SFX_Destroy = gm.gameObject.AddComponent<AudioSource>();
         gm.SFX_Lose = gm.gameObject.AddComponent<AudioSource>();
+        gm.activeAchievements = EngineHost.Prefab("ActiveAchievements");
+        gm.activeAchievements.AddComponent<AchievementManager>();
         gm.musicPrefab = EngineHost.Prefab("MusicManager");
         gm.musicPrefab.AddComponent<AudioSource>();
         gm.musicPrefab.AddComponent<MusicManager>();
