@@ -59,7 +59,7 @@ public static class GameScenes
 
     // Scenes 4 and up: a level, with its GameManager, the camera with TouchManagment and the castle (tagged
     // "player", which GameManager's Awake looks for and the enemies swim to).
-    private static void Level()
+    public static void Level()
     {
         NewGameManager();
         Camera();

@@ -95,7 +95,7 @@ public class AchievementManager : MonoBehaviour
             // When IsEven3FM(i+1) is true, a new row starts 6.25 units lower. Otherwise the item
             // steps 8.5 units right of the prefab's x. Example: row 1 sits at y = 3 - 6.25 =
             // -3.25, and row 2 at -9.5.
-            achieveMan[] achievementController = new achieveMan[OS_GameplayClass.Upgrade.Achievements.achieveCounter];
+            achieveMan[] achievementController = new achieveMan[OS_GameplayClass.Upgrade.Achievements.achieveCounter + 1];
             for(int i=0; i<achievementController.Length; i++)
             {
                 achievementController[i] = new achieveMan();

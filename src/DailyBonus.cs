@@ -462,7 +462,7 @@ public class DailyBonus : MonoBehaviour
 		{
 			OS_GameplayClass.Upgrade.GameExtraTools.SetToolsDicAddInt("ExtraHealth", 1);
 			OS_GameplayClass.Upgrade.GameExtraTools.StoreAllExtraTools();
-			OS_OnlineClass.ArenaMode.collectGemsNumber = -2;
+			OS_OnlineClass.ArenaMode.collectGemsNumber = -5;
 		}
 		if (boxIndex == 1)
 		{

@@ -126,6 +126,9 @@ public class GameUpgradeInfoSystem : MonoBehaviour {
 			return;
 		}
 		
+		// A tap on the tile already selected while its buy button shows buys a level, and every tile reloads.
+		upgradeCompleted = OS_GameplayClass.Upgrade.gameUpgradeSys == this && itemsUpgradeAccess.gameObject.activeSelf;
+		OS_GameplayClass.Upgrade.itemsUpgradeNow = upgradeCompleted;
 		OS_GameplayClass.Upgrade.gameUpgradeSys = this;
 		OS_GameplayClass.Upgrade.GameInfo.gameInfoTrans = gameObject;
 		LoadUpgrades ();

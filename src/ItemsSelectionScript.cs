@@ -54,7 +54,7 @@ public class ItemsSelectionScript : MonoBehaviour
 	/// <summary>
 	/// Id 502 puts its scroll bar's drag vector back to 15.
 	/// </summary>
-	private void OnEisable()
+	private void OnDisable()
 	{
 		if (id == 502)
 		{

@@ -90,6 +90,13 @@ namespace UnityEngine
             Input.QueueTap(null, screenPoint, false);
         }
 
+        // The app sent to the background (another app opened) or brought back: OnApplicationPause and Focus.
+        public static void PauseApp(bool paused)
+        {
+            Lifecycle.SendToAll("OnApplicationPause", paused);
+            Lifecycle.SendToAll("OnApplicationFocus", !paused);
+        }
+
         public static void PressKey(KeyCode key)
         {
             Input.QueueKey(key);

@@ -403,6 +403,7 @@ public class BattleTests : EngineTest
     public void EndlessScoreCountsKillsAndSavesANewBest()
     {
         Boot();
+        OS_GameplayClass.Upgrade.ProfileStatus.profileSelection = string.Empty;
         OS_GameplayClass.Upgrade.GameInfo.DispalyScoreInfo("_Endless1", 60);
         OpenLevel(Wave(1, "010505"), 1, mode: 4);
         EngineHost.Tap(startPoint);

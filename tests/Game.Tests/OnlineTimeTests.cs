@@ -174,6 +174,8 @@ public class OnlineTimeTests : EngineTest
         OS_ProcessorStatic.MessageManager.msgTrue = false;
         OS_ProcessorStatic.MessageManager.msgLoadingActive = false;
         OS_GameplayClass.Upgrade.ProfileStatus.profileID = 7;
+        OS_GameplayClass.Upgrade.HighscoreList.SetHighscores();
+        OS_GameplayClass.Upgrade.HighscoreList.SetHSListActive(0, false);
 
         GameObject board = new GameObject("Highscores");
         board.SetActive(false);

@@ -87,6 +87,7 @@ public class OwnTypesTests : EngineTest
     public void HunterRowShowsItsLevelAndHandsItOnWhenPlayed()
     {
         BootToMenu();
+        OS_GameplayClass.Upgrade.LevelsStatus.GetMaxUnlockLevels();
         OS_HunterGameMode.GetHunterStore(1, false, true);
         newMapHunter map = default(newMapHunter);
         map.id = 1;

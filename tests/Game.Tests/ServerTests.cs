@@ -211,6 +211,7 @@ public class ServerTests : EngineTest
         hunter.playerTrophy = new Texture[5];
 
         Profile("Rex", 1);
+        OS_GameplayClass.Upgrade.LevelsStatus.GetMaxUnlockLevels();
         OS_HunterGameMode.totalCups = 300;
         go.SetActive(true);
         Assert.True(EngineHost.RunUntil(() => hunter.totalCups.text == "300", 5));
