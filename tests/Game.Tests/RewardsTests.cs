@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static OnlineParts;
 
 // Jobs 15, 16, 19 and 22: the rewards the game gives outside a level's own gems (free gems, donations, the arena's
 // daily blue gems by rank, the hunter leagues' awards and a hunter level's cups), through the scripts that give them.
@@ -23,7 +24,7 @@ public class RewardsTests : EngineTest
         EngineHost.Reset();
         EngineHost.LoadFirstScene();
         EngineHost.RunFrames(5);
-        MessageBox();
+        messageBox = MessageBox();
         OS_OnlineClass.ClearCashs();
         OS_GameplayClass.gameTest = false;
         OS_GameplayClass.Upgrade.GameInfo.scrollBarActive = false;
@@ -363,50 +364,16 @@ public class RewardsTests : EngineTest
         OS_OnlineClass.ServerUpdate.newMassageIsChecking = false;
         Application.LoadLevel(2);
         EngineHost.RunFrames(1);
-        MessageBox();
+        messageBox = MessageBox();
         GameManager.gManager.gemHUD = Text(null, "GemHUD");
         GameManager.gManager.allHunterLevel = Text(null, "HunterLevels");
         return GameManager.gManager;
-    }
-
-    // Frames until done, for at most ten seconds of real time (replies come from another thread).
-    private static bool Wait(Func<bool> done)
-    {
-        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-            EngineHost.RunFrames(1);
-        return done();
-    }
-
-    private static void Profile(string name, int id)
-    {
-        PlayerPrefs.SetString("BattlefishTD_uname", name);
-        OS_GameplayClass.Upgrade.GameInfo.LoadProfile(id);
-    }
-
-    private static int Red()
-    {
-        OS_GameplayClass.Upgrade.GemManager.GetStoreGems();
-        return OS_GameplayClass.Upgrade.GemManager.GetRedGems();
-    }
-
-    private static int Blue()
-    {
-        OS_OnlineClass.ArenaMode.GetStoreGems();
-        return OS_OnlineClass.ArenaMode.GetBlueGems();
     }
 
     private static GameObject Hidden(string name)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
-        return go;
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        if (parent) go.transform.SetParent(parent.transform);
         return go;
     }
 
@@ -424,22 +391,5 @@ public class RewardsTests : EngineTest
     private string Shown(string part)
     {
         return messageBox.GetComponentsInChildren<PersianTextFixed>(true).First(t => t.gameObject.name == part).text;
-    }
-
-    // The game's message dialog, its parts found by name as OS_ProcessorStatic.MessageManager.BuildMessage reads them.
-    private void MessageBox()
-    {
-        GameObject root = messageBox = new GameObject("MessageManager");
-        Child(root, "_MSG_Manager").AddComponent<Animator>();
-        foreach (string name in new[] { "_SmallMessage", "_BigMessage", "_LoadingMessage", "_msg_true_icon", "hud_msg_ok", "_msg_ok_icon" })
-            Child(root, name);
-        foreach (string name in new[] { "_MSGIconA", "_MSGIconB", "_MSGIconC", "_iconCastomize" })
-            Child(root, name).AddComponent<Renderer>();
-        foreach (string name in new[] { "hud_msg_true", "hud_msg_false", "hud_bigmsg_url" })
-            Child(root, name).AddComponent<ItemsSelectionScript>();
-        foreach (string name in new[] { "_msgDescription", "_titleDescription", "_msg_true_title", "_msg_ok_title", "_msg_ok_number", "_msg_true_number",
-            "_MSGIconAText", "_MSGIconBText", "_MSGIconCText", "_bigMsgDescription", "_titleDescriptionBig", "_bigmsg_ok_title", "_bigmsg_ok_number" })
-            Text(root, name);
-        OS_ProcessorStatic.MessageManager.BuildMessage(root, null);
     }
 }

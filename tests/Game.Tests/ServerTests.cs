@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static OnlineParts;
 
 // The online jobs through the game's own scripts, with real HTTP to the server stand-in started here on a free port.
 public class ServerTests : EngineTest
@@ -23,7 +24,7 @@ public class ServerTests : EngineTest
         EngineHost.Reset();
         EngineHost.LoadFirstScene();
         EngineHost.RunFrames(5);
-        MessageBox();
+        messageBox = MessageBox();
         OS_OnlineClass.ClearCashs();
         // The texts the messages show: line n of each table reads "An" and "Bn".
         OS_GameplayClass.LanguagesTextAssets.ReadAll(new TextAsset(string.Join("\n", Enumerable.Range(0, 250).Select(i => "A" + i))));
@@ -286,7 +287,7 @@ public class ServerTests : EngineTest
     {
         Application.LoadLevel(2);
         EngineHost.RunFrames(1);
-        MessageBox();
+        messageBox = MessageBox();
         return GameManager.gManager;
     }
 
@@ -295,14 +296,23 @@ public class ServerTests : EngineTest
         return messageBox.GetComponentsInChildren<PersianTextFixed>(true).First(t => t.gameObject.name == part).text;
     }
 
-    private static void Profile(string name, int id)
+    private static string[] Rows(GameObject root, string part)
+    {
+        return root.GetComponentsInChildren<PersianTextFixed>().Where(t => t.gameObject.name == part).Select(t => t.text).ToArray();
+    }
+}
+
+// What the online tests share: profiles, gem counts, waiting for replies, blank objects and the message dialog.
+internal static class OnlineParts
+{
+    public static void Profile(string name, int id)
     {
         PlayerPrefs.SetString("BattlefishTD_uname", name);
         OS_GameplayClass.Upgrade.GameInfo.LoadProfile(id);
     }
 
     // Frames until done, for at most ten seconds of real time (replies come from another thread).
-    private static bool Wait(Func<bool> done)
+    public static bool Wait(Func<bool> done)
     {
         System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
         while (!done() && watch.Elapsed.TotalSeconds < 10)
@@ -310,31 +320,26 @@ public class ServerTests : EngineTest
         return done();
     }
 
-    private static int Red()
+    public static int Red()
     {
         OS_GameplayClass.Upgrade.GemManager.GetStoreGems();
         return OS_GameplayClass.Upgrade.GemManager.GetRedGems();
     }
 
-    private static int Blue()
+    public static int Blue()
     {
         OS_OnlineClass.ArenaMode.GetStoreGems();
         return OS_OnlineClass.ArenaMode.GetBlueGems();
     }
 
-    private static string[] Rows(GameObject root, string part)
-    {
-        return root.GetComponentsInChildren<PersianTextFixed>().Where(t => t.gameObject.name == part).Select(t => t.text).ToArray();
-    }
-
-    private static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
         if (parent) go.transform.SetParent(parent.transform);
         return go;
     }
 
-    private static PersianTextFixed Text(GameObject parent, string name)
+    public static PersianTextFixed Text(GameObject parent, string name)
     {
         GameObject go = Child(parent, name);
         go.SetActive(false);
@@ -347,9 +352,9 @@ public class ServerTests : EngineTest
     }
 
     // The game's message dialog, its parts found by name as OS_ProcessorStatic.MessageManager.BuildMessage reads them.
-    private void MessageBox()
+    public static GameObject MessageBox()
     {
-        GameObject root = messageBox = new GameObject("MessageManager");
+        GameObject root = new GameObject("MessageManager");
         Child(root, "_MSG_Manager").AddComponent<Animator>();
         foreach (string name in new[] { "_SmallMessage", "_BigMessage", "_LoadingMessage", "_msg_true_icon", "hud_msg_ok", "_msg_ok_icon" })
             Child(root, name);
@@ -361,5 +366,6 @@ public class ServerTests : EngineTest
             "_MSGIconAText", "_MSGIconBText", "_MSGIconCText", "_bigMsgDescription", "_titleDescriptionBig", "_bigmsg_ok_title", "_bigmsg_ok_number" })
             Text(root, name);
         OS_ProcessorStatic.MessageManager.BuildMessage(root, null);
+        return root;
     }
 }
