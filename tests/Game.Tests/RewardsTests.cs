@@ -271,42 +271,6 @@ public class RewardsTests : EngineTest
         return finish;
     }
 
-    // The hunter window (inactive): levels list, leaderboard rows and league medals as their prefabs have them.
-    private static HunterModeManager Hunter()
-    {
-        GameObject go = Hidden("HunterMode");
-        HunterModeManager hunter = go.AddComponent<HunterModeManager>();
-        hunter.hunterRoot = go;
-        foreach (string name in new[] { "menuRoot", "leaderboadrRoot", "leaugeInfoRoot", "warningTimer" })
-            typeof(HunterModeManager).GetField(name).SetValue(hunter, new GameObject(name));
-        hunter.allHunterLevel = Text(null, "AllLevels");
-        hunter.totalCups = new GameObject("Cups").AddComponent<TextMesh>();
-        hunter.leaugeInfoTimer = new GameObject("LeagueTimer").AddComponent<TextMesh>();
-        hunter.leaugeInfoTimer.gameObject.AddComponent<Animator>();
-        hunter.scrollOfLen = Hidden("Scroll").AddComponent<ScrollBarManager>();
-        hunter.hunterItem = EngineHost.Prefab("HunterItem");
-        hunter.hunterItem.AddComponent<HunterModeItems>();
-        hunter.playerClass = EngineHost.Prefab("HunterRow");
-        leaderC row = hunter.playerClass.AddComponent<LeaderClass>().playerClass;
-        row.rank = Child(hunter.playerClass, "Rank").AddComponent<TextMesh>();
-        row.name = Text(hunter.playerClass, "Name");
-        row.score = Child(hunter.playerClass, "Score").AddComponent<TextMesh>();
-        row.select = Child(hunter.playerClass, "Select");
-        hunter.playerMedals = EngineHost.Prefab("Medal");
-        leaderC2 medal = hunter.playerMedals.AddComponent<LeaderClass>().playersMedals;
-        medal.mainCuxpSprite = Child(hunter.playerMedals, "Cup");
-        medal.mainCuxpSprite.AddComponent<Renderer>();
-        medal.cupsNamesRoot = Text(hunter.playerMedals, "CupName");
-        medal.cupsTypesRoot = Text(hunter.playerMedals, "CupType");
-        medal.cupNames = medal.cupTypes = new[] { "Gold", "Silver", "Bronze", "Cup", "Cup" };
-        medal.gemsRoot = Child(hunter.playerMedals, "Gems");
-        medal.goldenLeauge = Child(hunter.playerMedals, "Golden");
-        medal.redGems = Child(hunter.playerMedals, "Red").AddComponent<TextMesh>();
-        medal.blueGems = Child(hunter.playerMedals, "Blue").AddComponent<TextMesh>();
-        hunter.playerTrophy = new Texture[5];
-        return hunter;
-    }
-
     // A one-request server on this machine that answers with the given text.
     private static string Answer(string reply)
     {
@@ -368,13 +332,6 @@ public class RewardsTests : EngineTest
         GameManager.gManager.gemHUD = Text(null, "GemHUD");
         GameManager.gManager.allHunterLevel = Text(null, "HunterLevels");
         return GameManager.gManager;
-    }
-
-    private static GameObject Hidden(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
     }
 
     private static PersianTextFixed Text(GameObject parent, string name)

@@ -172,49 +172,12 @@ public class ServerTests : EngineTest
     [Fact]
     public void HunterModeManagerLoadsTheLevelsAndTheLeaderboard()
     {
-        GameObject go = new GameObject("HunterMode");
-        go.SetActive(false);
-        HunterModeManager hunter = go.AddComponent<HunterModeManager>();
-        hunter.hunterRoot = go;
-        hunter.menuRoot = new GameObject("Levels");
-        hunter.leaderboadrRoot = new GameObject("Leaderboard");
-        hunter.leaugeInfoRoot = new GameObject("LeagueInfo");
-        hunter.warningTimer = new GameObject("Warning");
-        hunter.allHunterLevel = Text(null, "AllLevels");
-        hunter.totalCups = new GameObject("Cups").AddComponent<TextMesh>();
-        hunter.leaugeInfoTimer = new GameObject("LeagueTimer").AddComponent<TextMesh>();
-        hunter.leaugeInfoTimer.gameObject.AddComponent<Animator>();
-        GameObject scroll = new GameObject("Scroll");
-        scroll.SetActive(false);
-        hunter.scrollOfLen = scroll.AddComponent<ScrollBarManager>();
-        hunter.hunterItem = EngineHost.Prefab("HunterItem");
-        HunterModeItems item = hunter.hunterItem.AddComponent<HunterModeItems>();
-        item.hunterItems.mapText = Text(hunter.hunterItem, "Map");
-        item.hunterItems.timerRoot = Child(hunter.hunterItem, "Timer");
-        hunter.playerClass = EngineHost.Prefab("HunterRow");
-        leaderC row = hunter.playerClass.AddComponent<LeaderClass>().playerClass;
-        row.rank = Child(hunter.playerClass, "Rank").AddComponent<TextMesh>();
-        row.name = Text(hunter.playerClass, "Name");
-        row.score = Child(hunter.playerClass, "Score").AddComponent<TextMesh>();
-        row.select = Child(hunter.playerClass, "Select");
-        row.select.SetActive(false);
-        hunter.playerMedals = EngineHost.Prefab("Medal");
-        leaderC2 medal = hunter.playerMedals.AddComponent<LeaderClass>().playersMedals;
-        medal.mainCuxpSprite = Child(hunter.playerMedals, "Cup");
-        medal.mainCuxpSprite.AddComponent<Renderer>();
-        medal.cupsNamesRoot = Text(hunter.playerMedals, "CupName");
-        medal.cupsTypesRoot = Text(hunter.playerMedals, "CupType");
-        medal.cupNames = medal.cupTypes = new[] { "Gold", "Silver", "Bronze", "Cup", "Cup" };
-        medal.gemsRoot = Child(hunter.playerMedals, "Gems");
-        medal.goldenLeauge = Child(hunter.playerMedals, "Golden");
-        medal.redGems = Child(hunter.playerMedals, "Red").AddComponent<TextMesh>();
-        medal.blueGems = Child(hunter.playerMedals, "Blue").AddComponent<TextMesh>();
-        hunter.playerTrophy = new Texture[5];
+        HunterModeManager hunter = Hunter();
 
         Profile("Rex", 1);
         OS_GameplayClass.Upgrade.LevelsStatus.GetMaxUnlockLevels();
         OS_HunterGameMode.totalCups = 300;
-        go.SetActive(true);
+        hunter.gameObject.SetActive(true);
         Assert.True(EngineHost.RunUntil(() => hunter.totalCups.text == "300", 5));
         string[] levels = hunter.menuRoot.GetComponentsInChildren<HunterModeItems>().Select(h => h.gameObject.name).ToArray();
         Assert.Equal(new[] { "OnlineHunterLevel_00", "OnlineHunterLevel_01", "OnlineHunterLevel_02", "MyHunterLevel_03" }, levels);
@@ -367,5 +330,51 @@ internal static class OnlineParts
             Text(root, name);
         OS_ProcessorStatic.MessageManager.BuildMessage(root, null);
         return root;
+    }
+
+    // The hunter window (inactive): levels list, leaderboard rows and league medals as their prefabs have them.
+    public static HunterModeManager Hunter()
+    {
+        GameObject go = Hidden("HunterMode");
+        HunterModeManager hunter = go.AddComponent<HunterModeManager>();
+        hunter.hunterRoot = go;
+        foreach (string name in new[] { "menuRoot", "leaderboadrRoot", "leaugeInfoRoot", "warningTimer" })
+            typeof(HunterModeManager).GetField(name).SetValue(hunter, new GameObject(name));
+        hunter.allHunterLevel = Text(null, "AllLevels");
+        hunter.totalCups = new GameObject("Cups").AddComponent<TextMesh>();
+        hunter.leaugeInfoTimer = new GameObject("LeagueTimer").AddComponent<TextMesh>();
+        hunter.leaugeInfoTimer.gameObject.AddComponent<Animator>();
+        hunter.scrollOfLen = Hidden("Scroll").AddComponent<ScrollBarManager>();
+        hunter.hunterItem = EngineHost.Prefab("HunterItem");
+        HunterModeItems item = hunter.hunterItem.AddComponent<HunterModeItems>();
+        item.hunterItems.mapText = Text(hunter.hunterItem, "Map");
+        item.hunterItems.timerRoot = Child(hunter.hunterItem, "Timer");
+        hunter.playerClass = EngineHost.Prefab("HunterRow");
+        leaderC row = hunter.playerClass.AddComponent<LeaderClass>().playerClass;
+        row.rank = Child(hunter.playerClass, "Rank").AddComponent<TextMesh>();
+        row.name = Text(hunter.playerClass, "Name");
+        row.score = Child(hunter.playerClass, "Score").AddComponent<TextMesh>();
+        row.select = Child(hunter.playerClass, "Select");
+        row.select.SetActive(false);
+        hunter.playerMedals = EngineHost.Prefab("Medal");
+        leaderC2 medal = hunter.playerMedals.AddComponent<LeaderClass>().playersMedals;
+        medal.mainCuxpSprite = Child(hunter.playerMedals, "Cup");
+        medal.mainCuxpSprite.AddComponent<Renderer>();
+        medal.cupsNamesRoot = Text(hunter.playerMedals, "CupName");
+        medal.cupsTypesRoot = Text(hunter.playerMedals, "CupType");
+        medal.cupNames = medal.cupTypes = new[] { "Gold", "Silver", "Bronze", "Cup", "Cup" };
+        medal.gemsRoot = Child(hunter.playerMedals, "Gems");
+        medal.goldenLeauge = Child(hunter.playerMedals, "Golden");
+        medal.redGems = Child(hunter.playerMedals, "Red").AddComponent<TextMesh>();
+        medal.blueGems = Child(hunter.playerMedals, "Blue").AddComponent<TextMesh>();
+        hunter.playerTrophy = new Texture[5];
+        return hunter;
+    }
+
+    public static GameObject Hidden(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
     }
 }
