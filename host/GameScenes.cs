@@ -74,6 +74,8 @@ public static class GameScenes
         gm.achievementText = new[] { new TextAsset(""), new TextAsset("") };
         gm.googleConnectText = new GameObject("GoogleConnectText").AddComponent<UnityEngine.UI.Text>();
         gm.MessageManager = new GameObject("MessageManager");
+        gm.weatherController = new[] { new GameObject("Weather_0"), new GameObject("Weather_1") };
+        foreach (GameObject weather in gm.weatherController) weather.SetActive(false);
         gm.SFX_Items = gm.gameObject.AddComponent<AudioSource>();
         gm.SFX_Items_b = gm.gameObject.AddComponent<AudioSource>();
         gm.SFX_Shooting = gm.gameObject.AddComponent<AudioSource>();
