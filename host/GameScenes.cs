@@ -34,13 +34,14 @@ public static class GameScenes
     }
 
     // Scene 1 (menu) and 2 (levels map): GameManager (which brings in the music manager) and the camera with
-    // TouchManagment.
+    // TouchManagment; the menu also has the profile panel's ProfileScript, which reads the saved profiles back.
     private static void Menu(bool mainMenu)
     {
         GameManager gm = NewGameManager();
         gm.mainMenu = mainMenu;
         gm.mainMap = !mainMenu;
         Camera();
+        if (mainMenu) new GameObject("Profiles").AddComponent<ProfileScript>();
     }
 
     // Scene 3: the loading page that opens the chosen level (or goes back to the map or menu).

@@ -52,6 +52,33 @@ public class MenuTests : EngineTest
         Assert.True(p.panel.activeSelf);
     }
 
+    // Job 2: two profiles named and played are back in their slots when the game starts again on the same data
+    // folder: picking one opens the map as that profile.
+    [Fact]
+    public void SavedProfilesAreBackInTheirSlotsAfterARestart()
+    {
+        foreach (int slot in new[] { 1, 2 })
+        {
+            Menu(1);
+            ProfilePanel p = new ProfilePanel();
+            GameObject pick = slot == 1 ? p.pickA : p.pickB;
+            Tap(pick);
+            Tap(p.name.gameObject);
+            EngineHost.TypeText("Player" + slot);
+            EngineHost.RunFrames(2);
+            Tap(pick);
+            Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+        }
+
+        OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameB = "";
+        EngineHost.Reset();
+        Menu();
+        Tap(new ProfilePanel().pickA);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+        Assert.Equal("Player1", OS_GameplayClass.Upgrade.ProfileStatus.profileSelection);
+        Assert.Equal("Player2", OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameB);
+    }
+
     // Job 3: the option buttons turn music and sound off and on; the music player follows, and a button made
     // later (the next menu) reads the choice back.
     [Fact]
