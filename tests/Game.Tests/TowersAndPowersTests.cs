@@ -265,14 +265,18 @@ public class TowersAndPowersTests : EngineTest
         return ws;
     }
 
-    // Meats: dragged, it looks for the path (tag "path"); once down, for enemies to fight.
-    private static GameObject MeatPrefab()
+    // Meats and robots: dragged, they look for the path (tag "path"); once down, for enemies to fight, until their
+    // WarriorDestroyTimer ends them.
+    private static GameObject MeatPrefab() => PathWarrior("Meat", OS_GameplayClass.warriorEx.Meats, OS_GameplayClass.powersN.Meats);
+
+    private static GameObject PathWarrior(string name, OS_GameplayClass.warriorEx type, OS_GameplayClass.powersN power)
     {
-        WarriorsScript ws = Warrior("Meat", OS_GameplayClass.warriorEx.Meats, 3);
+        WarriorsScript ws = Warrior(name, type, 3);
         ws.targetM.tagName = "path";
         ws.targetM.colliderStayUpdate = false;
         ws.targetM.exitColliderSupport = false;
         ws.targetM.displayCollider = false;
+        ws.gameObject.AddComponent<WarriorDestroyTimer>().powersType = power;
         return ws.gameObject;
     }
 
@@ -601,5 +605,28 @@ public class TowersAndPowersTests : EngineTest
         Assert.Equal(meat.transform, fish.warriorFight);
         Assert.True(fish.healthM.health < fish.healthM.maxHealth);
         Assert.True(meat.GetComponent<HealthManager>().health < meat.GetComponent<HealthManager>().maxHealth);
+    }
+
+    // Job 8: a robot and meats let go on an empty path end once their power's time is up: the robot after 20 s, the
+    // meats after 19 s and their upgrade level (3 here).
+    [Fact]
+    public void PlacedRobotAndMeatsEndAfterTheirPowersTime()
+    {
+        LoadLevel(200, () => OS_GameplayClass.Upgrade.TowersScore.SetStoreTowersStatus("Meats", 3, 16));
+        Meter();
+        DragScript robots = PowerButton(OS_GameplayClass.powersN.Robots, PathWarrior("Robot", OS_GameplayClass.warriorEx.Robots, OS_GameplayClass.powersN.Robots), 2, -4);
+        DragScript meats = PowerButton(OS_GameplayClass.powersN.Meats, MeatPrefab(), -2, -4);
+        Go("PathPoint", null, 0, -1.5f, true).tag = "path";
+        OS_GameplayClass.Upgrade.Waves.SetWaveDic("CurrentWave", "1");
+        EngineHost.RunSeconds(10.5f);
+        Tap(robots.gameObject);
+        Tap(meats.gameObject);
+        EngineHost.RunSeconds(19.5f);
+        Assert.True(GameObject.Find("Robot"));
+        EngineHost.RunSeconds(1);
+        Assert.False(GameObject.Find("Robot"));
+        Assert.True(GameObject.Find("Meat"));
+        EngineHost.RunSeconds(2);
+        Assert.False(GameObject.Find("Meat"));
     }
 }
