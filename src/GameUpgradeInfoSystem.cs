@@ -109,6 +109,13 @@ public class GameUpgradeInfoSystem : MonoBehaviour {
 		
 	}
 	
+	// Every tile has reloaded in its Update by now, so a buy's reload flag is cleared.
+	void LateUpdate (){
+		if (Time.time - loadTimer > 0.05f){
+			OS_GameplayClass.Upgrade.itemsUpgradeNow = false;
+		}
+	}
+	
 	public void LoadUpdate (){
 		itemsUpgradeNow = true;
 		LoadUpgrades ();

@@ -31,6 +31,21 @@ public class EconomyTests : EngineTest
         Assert.False(castle.itemsUpgradeAccess.gameObject.activeSelf);
     }
 
+    // Job 12: after a buy every tile reloads on the new balance, and then the reload ends.
+    [Fact]
+    public void UpgradeTilesReloadOnceAfterABuy()
+    {
+        MapWithGemCounter();
+        GameUpgradeInfoSystem tank = UpgradeTile(OS_GameplayClass.itemsUp.Tanks, 0);
+        GameUpgradeInfoSystem castle = UpgradeTile(OS_GameplayClass.itemsUp.MaxHealth, 0);
+        OS_GameplayClass.Upgrade.GemManager.RedGemsEntry(-60);
+        Tap(tank.gameObject);
+        Tap(tank.gameObject);
+        EngineHost.RunFrames(5);
+        Assert.False(castle.itemsUpgradeAccess.gameObject.activeSelf);
+        Assert.False(OS_GameplayClass.Upgrade.itemsUpgradeNow);
+    }
+
     // Job 13: the tool shop lists its prices and locks tools above the player's level; a tap buys one tool with
     // gems, the count is shown and saved; closing the shop puts its list scroll back.
     [Fact]
