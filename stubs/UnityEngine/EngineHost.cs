@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: the host's handle on it (scenes, frames, taps, keys, typed text).
+// Part of the stand-in for the Unity engine: the host's handle on it (scenes, frames, taps, touches, keys, typed text).
 using System;
 using System.Net;
 
@@ -88,6 +88,12 @@ namespace UnityEngine
         public static void TapScreen(Vector2 screenPoint)
         {
             Input.QueueTap(null, screenPoint, false);
+        }
+
+        // Fingers (two for a pinch) put down at screen points and moved to others over the next frames.
+        public static void MoveTouches(params (Vector2 from, Vector2 to)[] fingers)
+        {
+            Input.QueueTouches(fingers);
         }
 
         // The app sent to the background (another app opened) or brought back: OnApplicationPause and Focus.

@@ -14,6 +14,7 @@ namespace UnityEngine
         }
 
         private static readonly Queue<Tap> pendingTaps = new Queue<Tap>();
+        private static readonly Queue<Touch[]> pendingTouches = new Queue<Touch[]>();
         private static readonly List<KeyCode> pendingKeys = new List<KeyCode>();
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
@@ -26,6 +27,21 @@ namespace UnityEngine
         internal static void QueueTap(GameObject target, Vector2 point, bool onObject)
         {
             pendingTaps.Enqueue(new Tap { target = target, point = point, onObject = onObject });
+        }
+
+        // Fingers put down at their first points, moved to their second in the next frame, and lifted in the one after.
+        internal static void QueueTouches((Vector2 from, Vector2 to)[] fingers)
+        {
+            Touch[] down = new Touch[fingers.Length], moved = new Touch[fingers.Length], up = new Touch[fingers.Length];
+            for (int i = 0; i < fingers.Length; i++)
+            {
+                down[i] = new Touch(fingers[i].from, TouchPhase.Began);
+                moved[i] = new Touch(fingers[i].to, TouchPhase.Moved, fingers[i].to - fingers[i].from);
+                up[i] = new Touch(fingers[i].to, TouchPhase.Ended);
+            }
+            pendingTouches.Enqueue(down);
+            pendingTouches.Enqueue(moved);
+            pendingTouches.Enqueue(up);
         }
 
         internal static void QueueKey(KeyCode key)
@@ -76,6 +92,7 @@ namespace UnityEngine
                 mouseTarget = target;
                 touches = new Touch[] { new Touch(point, TouchPhase.Began) };
             }
+            else if (pendingTouches.Count > 0) touches = pendingTouches.Dequeue();
         }
 
         // OnMouseDown on the pressed object this frame, OnMouseUp and OnMouseUpAsButton when it is let go.
@@ -103,6 +120,7 @@ namespace UnityEngine
         internal static void ResetState()
         {
             pendingTaps.Clear();
+            pendingTouches.Clear();
             pendingKeys.Clear();
             keysDown.Clear();
             keysHeld.Clear();
@@ -168,11 +186,13 @@ namespace UnityEngine
     {
         private readonly Vector2 touchPosition;
         private readonly TouchPhase touchPhase;
+        private readonly Vector2 touchDelta;
 
-        internal Touch(Vector2 position, TouchPhase phase)
+        internal Touch(Vector2 position, TouchPhase phase, Vector2 delta = default(Vector2))
         {
             touchPosition = position;
             touchPhase = phase;
+            touchDelta = delta;
         }
 
         public Vector2 position
@@ -182,7 +202,7 @@ namespace UnityEngine
 
         public Vector2 deltaPosition
         {
-            get { return Vector2.zero; }
+            get { return touchDelta; }
         }
 
         public float deltaTime

@@ -315,6 +315,24 @@ public class MenuTests : EngineTest
         Assert.Equal(120, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
     }
 
+    // Job 31, the zoom screen: two fingers moving together zoom the camera out (a larger size), and moving apart
+    // zoom it back in.
+    [Fact]
+    public void PinchWithTwoTouchesZoomsTheCameraOutAndIn()
+    {
+        Menu();
+        GameManagerEX zoom = new GameObject("Zoom").AddComponent<GameManagerEX>();
+        EngineHost.RunFrames(1);
+        float size = zoom.selectedCamera.orthographicSize;
+        EngineHost.MoveTouches((new Vector2(200, 300), new Vector2(300, 300)), (new Vector2(800, 300), new Vector2(700, 300)));
+        EngineHost.RunFrames(3);
+        Assert.True(zoom.selectedCamera.orthographicSize > size);
+        size = zoom.selectedCamera.orthographicSize;
+        EngineHost.MoveTouches((new Vector2(300, 300), new Vector2(200, 300)), (new Vector2(700, 300), new Vector2(800, 300)));
+        EngineHost.RunFrames(3);
+        Assert.True(zoom.selectedCamera.orthographicSize < size);
+    }
+
     private static ItemsSelectionScript Option(int id)
     {
         ItemsSelectionScript item = Item(new GameObject("Option" + id), id);
@@ -531,18 +549,10 @@ internal static class MenuParts
         return null;
     }
 
-    // The message box parts MessageManager looks for under GameManager's message root; "hud_msg_true" (id 410)
-    // is the yes button. Messages show lines of the language table, here "T0" to "T249".
+    // The message box is the host's, under GameManager's message root; "hud_msg_true" (id 410) is the yes button.
+    // Messages show lines of the language table, here "T0" to "T249".
     public static void MessageBox()
     {
         OS_GameplayClass.LanguagesTextAssets.ReadAll(new TextAsset(string.Join("\n", System.Linq.Enumerable.Range(0, 250).Select(i => "T" + i))));
-        Transform root = GameManager.gManager.MessageManager.transform;
-        foreach (string n in new[] { "_SmallMessage", "_BigMessage", "_LoadingMessage", "_msg_true_icon", "hud_msg_false", "hud_msg_ok", "_msg_ok_icon" })
-            Child(n, root);
-        foreach (string n in new[] { "_msgDescription", "_titleDescription", "_msg_true_title", "_msg_ok_title", "_msg_ok_number", "_msg_true_number", "_bigmsg_ok_title" })
-            Label(n, root);
-        Item(Child("hud_msg_true", root), 410).gameObject.SetActive(true);
-        Item(Child("hud_bigmsg_url", root), 2120).gameObject.SetActive(true);
-        OS_ProcessorStatic.MessageManager.BuildMessage(root.gameObject, null);
     }
 }

@@ -329,8 +329,6 @@ public class RewardsTests : EngineTest
         Application.LoadLevel(2);
         EngineHost.RunFrames(1);
         messageBox = MessageBox();
-        GameManager.gManager.gemHUD = Text(null, "GemHUD");
-        GameManager.gManager.allHunterLevel = Text(null, "HunterLevels");
         return GameManager.gManager;
     }
 

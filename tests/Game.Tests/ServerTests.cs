@@ -314,22 +314,10 @@ internal static class OnlineParts
         return text;
     }
 
-    // The game's message dialog, its parts found by name as OS_ProcessorStatic.MessageManager.BuildMessage reads them.
+    // The game's message dialog: the host's, under GameManager's message root, its parts found by name.
     public static GameObject MessageBox()
     {
-        GameObject root = new GameObject("MessageManager");
-        Child(root, "_MSG_Manager").AddComponent<Animator>();
-        foreach (string name in new[] { "_SmallMessage", "_BigMessage", "_LoadingMessage", "_msg_true_icon", "hud_msg_ok", "_msg_ok_icon" })
-            Child(root, name);
-        foreach (string name in new[] { "_MSGIconA", "_MSGIconB", "_MSGIconC", "_iconCastomize" })
-            Child(root, name).AddComponent<Renderer>();
-        foreach (string name in new[] { "hud_msg_true", "hud_msg_false", "hud_bigmsg_url" })
-            Child(root, name).AddComponent<ItemsSelectionScript>();
-        foreach (string name in new[] { "_msgDescription", "_titleDescription", "_msg_true_title", "_msg_ok_title", "_msg_ok_number", "_msg_true_number",
-            "_MSGIconAText", "_MSGIconBText", "_MSGIconCText", "_bigMsgDescription", "_titleDescriptionBig", "_bigmsg_ok_title", "_bigmsg_ok_number" })
-            Text(root, name);
-        OS_ProcessorStatic.MessageManager.BuildMessage(root, null);
-        return root;
+        return GameManager.gManager.MessageManager;
     }
 
     // The hunter window (inactive): levels list, leaderboard rows and league medals as their prefabs have them.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -62,12 +63,13 @@ public class TowersAndPowersTests : EngineTest
 
     // The game starts at scene 0 and reaches the menu, where the test may give the profile what it bought, and the
     // map's choice of level 1 (normal mode, its level object with the coins it starts with, all towers and powers);
-    // then level 1 as the host builds it, with the castle, the HUD texts, the achievement popup (an achievement
-    // earned earlier shows there) and the tower menus of a level scene.
+    // then level 1 as the host builds it (with its HUD texts and the achievement popup, where an achievement earned
+    // earlier shows), with the castle and the tower menus of a level scene.
     private static void LoadLevel(int coins = 200, Action profile = null)
     {
         EngineHost.LoadFirstScene();
         EngineHost.RunFrames(5);
+        OS_GameplayClass.Upgrade.ProfileStatus.profileSelection = "";
         profile?.Invoke();
         OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 1;
         OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = false;
@@ -84,15 +86,6 @@ public class TowersAndPowersTests : EngineTest
             GameScenes.Level();
             Go("Castle", null, -9, 0).tag = "player";
             GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-            gm.gemHUD = Text("GemHUD", null);
-            gm.playerHealthHUD = Text("HealthHUD", null);
-            gm.gemRequirementHUD = Text("GemRequirementHUD", null);
-            gm.waveHUD = Text("WaveHUD", null);
-            gm.coinScoreHUD = Text("CoinHUD", null);
-            gm.activeAchievements = EngineHost.Prefab("AchievementPopup");
-            AchievementManager popup = gm.activeAchievements.AddComponent<AchievementManager>();
-            popup.receivedItems = true;
-            popup.sfxManager = new sfxMan_items();
             gm.SFX_Items = gm.SFX_Items_b = gm.SFX_Shooting = gm.SFX_Destroy = gm.SFX_Lose = gm.gameObject.AddComponent<AudioSource>();
             TowerMenus(gm);
         });
@@ -475,6 +468,57 @@ public class TowersAndPowersTests : EngineTest
         Assert.Equal(gems - 10, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
         Tap(buy);
         Assert.Equal(gems - 10, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
+    }
+
+    // The start's own scenes: from scene 0 the menu's profile button opens the map through the loading page, the
+    // map's start button opens level 1 through it and its Continue shows the level; there an ice cube holds a
+    // swimming fish for its 4 s, after which the fish swims on, and no script throws on the way.
+    [Fact]
+    public void LevelOpenedFromTheMapThroughTheLoadingPageRunsTheIceCubeTimer()
+    {
+        OS_GameplayClass.LanguagesTextAssets.fullLoaded = OS_GameplayClass.LanguagesTextAssets2.fullLoaded = false;
+        OS_GameplayClass.Upgrade.Achievements.LanguagesTextAssets.fullLoaded = false;
+        OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = false;
+        List<string> exceptions = new List<string>();
+        EngineHost.LoadFirstScene();
+        EngineHost.RunFrames(5);
+        Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); });
+        OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = "Player";
+        GameObject profile = Go("Profile");
+        profile.SetActive(false);
+        profile.AddComponent<ItemsSelectionScript>().id = 1860;
+        profile.SetActive(true);
+        Tap(profile);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+
+        GameObject entry = Go("Normal1");
+        entry.SetActive(false);
+        entry.AddComponent<GameLevelManager>().challengeText = new TextAsset("");
+        Go("_gui_level_1").AddComponent<GameStarsManager>().normalMode = new[] { entry };
+        OS_GameplayClass.Upgrade.LevelsStatus.SetLevelDic("SelectLevelID", "1");
+        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = OS_GameplayClass.Upgrade.LevelsStatus.selectSubLevelID = 1;
+        Tap(Go("gui_startgame", null, 4, 4, true));
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == GameScenes.FirstLevelScene, 5));
+        EngineHost.RunSeconds(1);
+        Assert.False(Camera.main);
+        Tap("Continue");
+        Assert.True(Camera.main);
+
+        Meter();
+        DragScript ice = PowerButton(OS_GameplayClass.powersN.IceCube, null, 4, -4);
+        OS_GameplayClass.Upgrade.Waves.SetWaveDic("CurrentWave", "1");
+        EngineHost.RunSeconds(10.5f);
+        EnemyScript fish = Fish(2, 2);
+        fish.enemyController.moveSrars = 1;
+        Tap(ice.gameObject);
+        Vector3 held = fish.transform.position;
+        EngineHost.RunSeconds(3.5f);
+        Assert.True(fish.iceActive);
+        Assert.Equal(held, fish.transform.position);
+        EngineHost.RunSeconds(1.5f);
+        Assert.False(fish.iceActive);
+        Assert.NotEqual(held, fish.transform.position);
+        Assert.Empty(exceptions);
     }
 
     // Job 9: the tools panel opens with a tap (the game pauses); the extra health tool adds 5 to the castle and
