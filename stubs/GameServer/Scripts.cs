@@ -269,8 +269,10 @@ namespace GameServer
 			p.Device = device;
 			p.Score = r.Int("levelup_xp");
 			p.RankField = r.Int("rank");
-			p.Detail = r.Str("revengeSys");
-			p.RevengePlayerId = r.Int("revengePlayerID");
+			// A revenge record goes on the row of the beaten player it names (revengePlayerID), else on the sender's.
+			Player beaten = t.Find(r.Int("revengePlayerID")) ?? p;
+			beaten.Detail = r.Str("revengeSys");
+			beaten.RevengePlayerId = r.Int("revengePlayerID");
 			p.Updated = r.Now;
 			int rank = t.Ranked().IndexOf(p) + 1;
 			return new Reply("success : 1052\n" + p.Id + "\n" + rank + "\n" + p.Score);
@@ -328,11 +330,11 @@ namespace GameServer
 			return sb.ToString();
 		}
 
-		/// <summary>Ten lines: rank, id, name, score, detail (a revenge detail only for the player it names),
+		/// <summary>Ten lines: rank, id, name, score, detail (a revenge record only for the row's owner),
 		/// revenge player id, the rank field sent, registered, last update, command line (MessageCheck).</summary>
 		private static void Record(StringBuilder sb, int rank, Player p, int viewerId)
 		{
-			string detail = p.RevengePlayerId <= 0 || p.RevengePlayerId == viewerId ? p.Detail : string.Empty;
+			string detail = p.RevengePlayerId <= 0 || p.Id == viewerId ? p.Detail : string.Empty;
 			sb.Append(rank).Append('\n');
 			sb.Append(p.Id).Append('\n');
 			sb.Append(OneLine(p.Name)).Append('\n');

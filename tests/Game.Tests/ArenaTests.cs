@@ -208,37 +208,92 @@ public class ArenaTests : EngineTest
         Assert.Equal("1", finish.arenaHighscore.hud_arena_levelup.text);
     }
 
-    // Job 21: a revenge row hands its record (rank, id, name, highscore, level, items, main id) to the revenge
-    // manager; the revenge button reads it back for the fight; the rank list's reconnect clears it by Restart.
+    // Job 21: Mia posts her score in challenge 1 on her device; on another device Rex picks her row and beats it
+    // by more than 300, the won fight sending his score and record with her id. Back on her device her list
+    // shows his revenge entry; its button costs the 3 energy of a revenge and makes him the rival of her score.
     [Fact]
-    public void ARevengeRecordIsReadBackForTheFightAndRestartClearsIt()
+    public void ABeatenPlayersListShowsTheWinnersRevengeFromTheServer()
     {
-        OS_GameplayClass.Upgrade.ProfileStatus.profileID = 0;
-        OS_GameplayClass.Upgrade.ProfileStatus.CurrentHighscoreSafeStorePlayer(1000);
-        GameObject ranks = Hidden("Ranks");
-        ranks.AddComponent<HighscoreManager>();
-        ItemsSelectionScript row = Button(7400, ranks, "3[*S*]77[*S*]Rival[*S*]5000[*S*]4[*S*]0720[*S*]12");
-        row.selectItem = Hidden("RowMark");
-        Tap(row);
-        Assert.True(Arena.RevengeManager.revengeActive);
-        Assert.Equal(77, Arena.RevengeManager.GetRevengeDicInt("RevengePlayerID"));
-        Assert.Equal("Rival", Arena.RevengeManager.revengePlayerName);
-        Assert.True(Arena.RevengeManager.GetRevengeDicInt("RevengeCollectXP") > 175);
+        string settings = System.IO.Path.Combine(dataDir, "server.json");
+        System.IO.File.WriteAllText(settings, "{}");
+        using (GameServer.Server server = GameServer.Server.Start(0, settings))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+            try
+            {
+                Arena.RevengeManager.SetRevengeDic("RevengeProfileID", "0");
+                OpenChallenge("Mia");
+                int mia = OS_GameplayClass.Upgrade.ProfileStatus.profileID;
+                OS_GameplayClass.Upgrade.GameInfo.SaveNumber("ArenaHelp", 1); // she has fought in the arena before
 
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Path.Combine(dataDir, "rex-device"));
+                EngineHost.Reset();
+                HighscoreManager ranks = OpenChallenge("Rex");
+                int rex = OS_GameplayClass.Upgrade.ProfileStatus.profileID;
+                Tap(Array.Find(ranks.hsPlayerRoot.GetComponentsInChildren<ItemsSelectionScript>(), r => r.mode == mia));
+                OS_ListScores.HighscoreInTime.StartHighscore();
+                for (int i = 0; i < 20; i++) OS_ListScores.HighscoreInTime.SetScoreInTime(1);
+                Arena.RevengeManager.revengeStartFight = false;
+                ranks.restart = true;
+                ranks.gameObject.SetActive(false);
+                GameObject panel = Hidden("LevelComplete");
+                LevelCompleteManager finish = panel.AddComponent<LevelCompleteManager>();
+                finish.highscoreFirends = ranks.gameObject;
+                Blanks(finish.finishMode);
+                Blanks(finish.arenaHighscore);
+                panel.SetActive(true);
+                Assert.True(OnlineParts.Wait(() => ranks.hsPlayerRoot.activeSelf));
+
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+                EngineHost.Reset();
+                ranks = OpenChallenge("Mia");
+                Assert.True(ranks.revengeButton[0].activeSelf);
+                Assert.Equal("+1", ranks.revengeButton[1].GetComponent<PersianTextFixed>().text);
+                Assert.Equal(rex, Arena.RevengeManager.GetRevengeDicInt("RevengePlayerID"));
+
+                ItemsSelectionScript revenge = ranks.revengeButton[0].GetComponent<ItemsSelectionScript>();
+                Tap(revenge);
+                Assert.True(revenge.selectItem.activeSelf);
+                Assert.Equal(3, Energy.currentReduceEnergy);
+                Assert.Equal(rex, Arena.RevengeManager.GetRevengeDicInt("RevengeProfileID"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            }
+        }
+    }
+
+    // The player opens challenge 1's rank list (a new app start, so no list is cached) and waits for its rows.
+    private static HighscoreManager OpenChallenge(string name)
+    {
+        OnlineParts.Profile(name, 0);
+        OS_GameplayClass.Upgrade.HighscoreList.storeHighscore = false;
+        OS_OnlineClass.ClearCashs();
+        GameObject arenaGo = Hidden("Arena");
+        ArenaManager._arenaManager = arenaGo.AddComponent<ArenaManager>();
+        ArenaManager._arenaManager.arenaChallenges = new[] { new arenach { levelNumber = 1 } };
+        HighscoreManager hs = Hidden("Ranks").AddComponent<HighscoreManager>();
+        hs.hsPlayerList = EngineHost.Prefab("Row");
+        hs.hsPlayerList.AddComponent<ItemsSelectionScript>().id = 7000;
+        foreach (string part in new[] { "_HSRank", "_HSPlayerName", "_Highscore" })
+            OnlineParts.Text(hs.hsPlayerList, part);
+        hs.hsPlayerRoot = new GameObject("Rows");
+        hs.selectMainPlayer = new GameObject("Me");
+        hs.playerRank = OnlineParts.Text(null, "MyRank");
+        hs.totalRank = OnlineParts.Text(null, "Total");
+        hs.targetSupport = arenaGo;
         ItemsSelectionScript revenge = Button(7101, null);
         revenge.selectItem = Hidden("StartPanel");
-        Tap(revenge);
-        Assert.True(revenge.selectItem.activeSelf);
-        Assert.True(Arena.RevengeManager.revengeStartFight);
-        Assert.Equal(Energy.energyForAnyRevengeSupport, Energy.currentReduceEnergy);
-        Assert.Equal(5000, OS_GameplayClass.Upgrade.ProfileStatus.GetCurrentHighscoreSafeStore());
-        Assert.Equal(77, Arena.RevengeManager.GetRevengeDicInt("RevengeProfileID"));
-
-        Tap(Button(301, ranks));
-        Assert.False(Arena.RevengeManager.revengeActive);
-        Assert.False(Arena.RevengeManager.revengeStartFight);
-        Assert.Equal(string.Empty, Arena.RevengeManager.revengePlayerName);
-        Assert.Equal(0, Arena.RevengeManager.GetRevengeDicInt("RevengePlayerID"));
-        Assert.Equal(0, Arena.RevengeManager.GetRevengeDicInt("RevengeCollectXP"));
+        hs.revengeButton = new[] { revenge.gameObject, OnlineParts.Text(null, "RevengeCount").gameObject };
+        ItemsSelectionScript revengeRow = Button(7400, hs.gameObject);
+        revengeRow.selectItem = Hidden("RevengeMark");
+        hs.revengeListTrans = new[] { revengeRow.gameObject };
+        ItemsSelectionScript challenge = Button(920, hs.gameObject);
+        challenge.number = 1;
+        challenge.valveNumber = 1;
+        Tap(challenge);
+        Assert.True(OnlineParts.Wait(() => hs.hsPlayerRoot.activeSelf));
+        return hs;
     }
 }
