@@ -2470,6 +2470,8 @@ public class OS_GameplayClass
                 DeleteKeyFromStore(pID, "_DisInfo__UnLvl_ArenaHelp_HS");
                 DeleteKeyFromStore(pID, "Achievements_Collect");
                 DeleteKeyFromStore(pID, "Arena_EnergyStore");
+                DeleteKeyFromStore(pID, "Arena_TroopsEnergy");
+                DeleteKeyFromStore(pID, "Arena_TroopsEnergyTime");
                 DeleteKeyFromStore(pID, "_FirstWave");
 
                 DeleteKeyFromStore(pID, "_GemsPurchaseRun");
@@ -2610,6 +2612,8 @@ public class OS_GameplayClass
                 ReloadKeyStore("Achievements_Collect");
                 ReloadKeyStore("_Arena_CapacityTools");
                 ReloadKeyStore("Arena_EnergyStore");
+                ReloadKeyStore("Arena_TroopsEnergy");
+                ReloadKeyStore("Arena_TroopsEnergyTime");
                 ReloadKeyStore("_FirstWave");
                 ReloadKeyStore("_GemsPurchaseRun");
                 ReloadKeyStore("_GemsCode_0");

@@ -52,6 +52,33 @@ public class MenuTests : EngineTest
         Assert.True(p.panel.activeSelf);
     }
 
+    // Jobs 2, 23: a deleted profile takes its troop camp with it: the same name made again starts the camp with
+    // the start's energy, not the old one's.
+    [Fact]
+    public void AProfileMadeAgainAfterItsDeleteStartsANewTroopCamp()
+    {
+        Menu();
+        OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameB = "";
+        for (int made = 0; made < 2; made++)
+        {
+            ProfilePanel p = new ProfilePanel();
+            Tap(p.pickB);
+            Tap(p.name.gameObject);
+            EngineHost.TypeText("Omid");
+            EngineHost.RunFrames(2);
+            Tap(p.pickB);
+            Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+            OS_OnlineClass.ServerUpdate.AquariumManager.StartEnergy();
+            Assert.Equal(200, OS_OnlineClass.ServerUpdate.AquariumManager.GetCurrentEnergy());
+            OS_OnlineClass.ServerUpdate.AquariumManager.SetCurrentEnergyReduce(-90);
+
+            Menu(1);
+            Tap(new ProfilePanel().deleteB);
+            Tap(GameObject.Find("hud_msg_true"));
+            EngineHost.RunFrames(2);
+        }
+    }
+
     // Job 3: the option buttons turn music and sound off and on; the music player follows, and a button made
     // later (the next menu) reads the choice back.
     [Fact]
