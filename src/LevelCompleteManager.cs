@@ -559,8 +559,8 @@ public class LevelCompleteManager : MonoBehaviour
 			if(sfxManager.error)OS_GameplayClass.SFX_Manager.SFX_Lose_Play(sfxManager.error);
 		}
 		
-		// Hunter challenge scoring pays stars, cups and gems into the hunter store and returns
-		// early. It skips the level gems, unlocks, analytics and cloud save below.
+		// Hunter challenge scoring records stars, cups and gems in the hunter store, pays the gems
+		// it shows and returns early. It skips the level gems, unlocks, analytics and cloud save below.
 		if(hunterMode)
 		{
 		if(hud_hunter_redgems){hud_hunter_redgems.text = "0" ; hud_hunter_bluegems.text = "0"; hud_hunter_addcups.text="0";}
@@ -696,6 +696,8 @@ public class LevelCompleteManager : MonoBehaviour
 			myHuntProfile.starsNumber = countStars;
 			myHuntProfile = OS_HunterGameMode.SetHunterStore(ltOnline , myHuntProfile.winCups , myHuntProfile.lostCups , myHuntProfile.rGems , myHuntProfile.bGems , myHuntProfile.starsNumber , myHuntProfile.shieldTimer , myHuntProfile.hunterUniID);
 			
+			OS_GameplayClass.Upgrade.GemManager.RedGemsEntry(gemNumbedChallengeR);
+			OS_OnlineClass.ArenaMode.BlueGemsEntry(gemNumberChallengeB);
 			return;
 		}
 		else

@@ -252,6 +252,35 @@ public class RewardsTests : EngineTest
         Assert.Equal(3, OS_HunterGameMode.GetHunterStore(51, false, false).starsNumber);
     }
 
+    // Job 22: a won online hunter level pays the red and blue gems its finish screen shows.
+    [Fact]
+    public void AWonHunterLevelPaysTheGemsItShows()
+    {
+        Profile("Ava", 0);
+        OS_HunterGameMode.GetHunterStore(52, false, true);
+        hunterValue level = new hunterValue();
+        level.id = 2; level.timerEnabled = true; level.mapNumber = "3"; level.subLevelNumber = "1"; level.rndCoinNumber = "300";
+        level.cupNumber = "40"; level.lostCupNumber = "10"; level.redGemsNumber = "450"; level.blueGemsNumber = "6"; level.starsCollect = "0";
+        HunterModeItems row = new GameObject("HunterRow").AddComponent<HunterModeItems>();
+        row.ShowLevelHunter(level);
+        row.setNewHunterOnLevels();
+        OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = true;
+        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 2;
+        OS_GameplayClass.SaveMeEnable = false;
+        OS_GameplayClass.Upgrade.Waves.SetWaveDic("CurrentWave", "5");
+        OS_GameplayClass.Upgrade.TowerHealth.SetCastleHealthDic("TotalCastleHealth", "5");
+        OS_GameplayClass.Upgrade.TowerHealth.SetCastleHealthDic("CurrentCastleHealth", "5");
+        int red = Red(), blue = Blue();
+
+        LevelCompleteManager finish = Finish();
+        finish.gameObject.SetActive(true);
+        EngineHost.RunFrames(2);
+        Assert.Equal("+450", finish.hud_hunter_redgems.text);
+        Assert.Equal("+6", finish.hud_hunter_bluegems.text);
+        Assert.Equal(red + 450, Red());
+        Assert.Equal(blue + 6, Blue());
+    }
+
     // The level's finish screen (GameManager.finishLevel): result packs, texts and three stars.
     private static LevelCompleteManager Finish()
     {
