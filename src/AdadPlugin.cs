@@ -111,7 +111,7 @@ public class AdadPlugin : MonoBehaviour {
 	}
 
 	public void EnableBannerAds(){
-		DisableBannerAds ();
+		adadUnityObject.Call("enableBannerAds");
 	}
 
 	public void PrepareInterstitial(){

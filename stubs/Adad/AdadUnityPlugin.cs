@@ -60,6 +60,12 @@ namespace ir.adad.client
 			Debug.Log("Adad: banner disabled");
 		}
 
+		public void enableBannerAds()
+		{
+			BannerVisible = BannerCreated;
+			Debug.Log("Adad: banner enabled");
+		}
+
 		public void prepareInterstitial(AndroidJavaProxy listener)
 		{
 			interstitialListener = listener;

@@ -148,6 +148,18 @@ public class ServicesTests : EngineTest
         Assert.Equal(shown + 1, ads.InterstitialsShown);
     }
 
+    // Job 27: after the start the banner is shown, and a later request to show it shows it again.
+    [Fact]
+    public void BannerShowsAfterTheStart()
+    {
+        StartMenu();
+        ir.adad.client.AdadUnityPlugin ads = ir.adad.client.AdadUnityPlugin.getInstance();
+        Assert.True(ads.BannerVisible);
+        MarketManager.BannerSupport(false, 0);
+        MarketManager.BannerSupport(true, 0);
+        Assert.True(ads.BannerVisible);
+    }
+
     // Job 28: the rate button opens the chosen market's app page, and once rated that market's comment page.
     [Fact]
     public void RateButtonOpensEachMarketsAppPageThenItsCommentPage()
