@@ -160,9 +160,7 @@ public class ShopManager : MonoBehaviour {
 			if(gemsPurchase){
 
 				if(gemsPriceOff!=null){
-					// The discount gate looks up the shop entry by shopID (0 or 1), not by item
-					// index shopN.
-					if(shopID == 0 && shopAPrices[shopN].Length>2 && GameManager.getStartupClass.redGemsShop[shopID].cashDiscount!=string.Empty){
+					if(shopID == 0 && shopAPrices[shopN].Length>2 && GameManager.getStartupClass.redGemsShop[shopN].cashDiscount!=string.Empty){
 						// Takes only the last character of the stored price and appends it to the
 						// discounted figure. For example, with "4500 T" the result is offCounter+"
 						// T". The Length>2 check leaves "-" and empty prices alone.
@@ -171,7 +169,7 @@ public class ShopManager : MonoBehaviour {
 						// because the outer check tests offNumber only.
 						gemsPriceOff.gameObject.SetActive(checkOff.activeSelf);
 					}
-					if(shopID == 1 && shopBPrices[shopN].Length>2 && GameManager.getStartupClass.blueGemsShop[shopID].cashDiscount!=string.Empty){
+					if(shopID == 1 && shopBPrices[shopN].Length>2 && GameManager.getStartupClass.blueGemsShop[shopN].cashDiscount!=string.Empty){
 						gemsPriceOff.text=string.Empty+offCounter+" "+shopBPrices[shopN].Substring(shopBPrices[shopN].Length - 1);
 						gemsPriceOff.gameObject.SetActive(checkOff.activeSelf);
 					}

@@ -17,7 +17,7 @@ public class ServerTests : EngineTest
         Directory.CreateDirectory(dataDir);
         File.WriteAllText(settings, "{ \"giftCodes\": [ { \"code\": \"WELCOME50\", \"redGems\": 50 } ], \"events\": {"
             + " \"currentVersion\": \"1.7.02\", \"redGemsOfferTitle\": \"Red offer\", \"mainOfferText\": \"Big pack -20%\","
-            + " \"redGemsShop\": [ {}, {}, {}, {}, { \"cashDiscount\": \"3600\", \"discountPercent\": 20 }, {}, {} ],"
+            + " \"redGemsShop\": [ { \"cashDiscount\": \"\" }, {}, {}, {}, { \"cashDiscount\": \"3600\", \"discountPercent\": 20 }, {}, {} ],"
             + " \"messageOption\": { \"startTime\": \"2024-01-01 00:00:00\", \"endTime\": \"2099-12-31 00:00:00\", \"title\": \"News\", \"text\": \"Leagues open\" } } }");
         server = GameServer.Server.Start(0, settings);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
@@ -132,6 +132,38 @@ public class ServerTests : EngineTest
         Assert.True(gm.newMsgSocial[6].activeSelf);
         Assert.True(gm.newMsgSocial[7].activeSelf);
         Assert.Equal(1, OS_OnlineClass.ServerUpdate.forceUpdateID);
+    }
+
+    // Job 14: with the events file's 20% off red pack 5 (and no cash discount on pack 1), the gem shop shows that
+    // pack's badge and its discounted price with the unit of its store price.
+    [Fact]
+    public void GemShopShowsTheServersDiscountedPrice()
+    {
+        Map();
+        Assert.True(Wait(() => GameManager.getStartupClass?.redGemsShop.ElementAtOrDefault(4)?.discountPercent == 20));
+        GameObject root = Hidden("GemShop");
+        ShopManager shop = root.AddComponent<ShopManager>();
+        shop.gemsPurchase = true;
+        shop.shopController = Enumerable.Range(0, 5).Select(i => new shopMan()).ToArray();
+        PersianTextFixed price = null, priceOff = null;
+        GameObject badge = null;
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject pack = Child(root, "Pack" + i);
+            pack.AddComponent<ItemsSelectionScript>().id = 500;
+            price = Text(pack, "_GemsPrice");
+            priceOff = Text(pack, "_GemsPriceOff");
+            Text(pack, "_OffNumber");
+            badge = Child(pack, "OFF_Check");
+        }
+        root.SetActive(true);
+        EngineHost.RunFrames(8);
+
+        // The last pack is pack 5.
+        Assert.True(badge.activeSelf);
+        string storePrice = ShopManager.shopAPrices[4];
+        Assert.Equal(storePrice, price.text);
+        Assert.Equal("3600 " + storePrice.Substring(storePrice.Length - 1), priceOff.text);
     }
 
     // Job 16: the purchase totals are uploaded after each purchase, and the map's start on a new device (another data
