@@ -399,7 +399,9 @@ namespace GameServer
 		/// hash = Md5(plyname + secret), udevice, revengeSys, levelup_xp, gameDetail, emailmb, ...
 		/// The member is found by device, else by name (a new device: its id moves to it).
 		/// Reply: the member record with a pending donation (then marked "True"), the players online
-		/// and the number of players; "error : 1102" when there is no such member.</summary>
+		/// and the number of players; "error : 1102" when there is no such member. The purchase totals
+		/// line is left empty for a device that holds totals already (totalPurchaseRedGems or
+		/// totalPurchaseBlueGems above 0): GemsPurchaseList adds whatever totals it reads.</summary>
 		private Reply MemberFromDevice(Request r)
 		{
 			string name = r.Str("plyname");
@@ -438,7 +440,12 @@ namespace GameServer
 			{
 				p.Donate = "True";
 			}
-			return new Reply(MemberRecord(p, donate, OnlineCount().ToString()) + "\n" + t.Players.Count);
+			string[] record = MemberRecord(p, donate, OnlineCount().ToString()).Split('\n');
+			if (r.Int("totalPurchaseRedGems") > 0 || r.Int("totalPurchaseBlueGems") > 0)
+			{
+				record[6] = string.Empty;
+			}
+			return new Reply(string.Join("\n", record) + "\n" + t.Players.Count);
 		}
 
 		/// <summary>MembersManagers: tableName, playerID, hash = Md5(tableName + secret). Reply: the member

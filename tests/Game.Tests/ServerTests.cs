@@ -199,6 +199,48 @@ public class ServerTests : EngineTest
         Assert.Equal("A201", Shown("_msgDescription"));
     }
 
+    // Job 16: the restore button (id 599), tapped twice on the device whose purchases were uploaded, adds nothing;
+    // tapped on a new device it brings them back.
+    [Fact]
+    public void RestoreAddsThePurchasesOnlyOnADeviceWithoutThem()
+    {
+        Profile("Ava", 0);
+        GameObject sync = new GameObject("GemsPurchaseServer");
+        sync.AddComponent<GemsPurchaseList>();
+        Messages.gemsPurchaseServer = sync;
+        OS_Purchase.GetMessage(0, 9500);
+        Assert.True(Wait(() => !sync.activeSelf));
+        OS_Purchase.GetMessage(1, 50);
+        Assert.True(Wait(() => !sync.activeSelf));
+        void Restore()
+        {
+            ItemsSelectionScript button = new GameObject("Restore").AddComponent<ItemsSelectionScript>();
+            button.id = 599;
+            EngineHost.Tap(button.gameObject);
+            EngineHost.RunFrames(2);
+            Assert.True(Wait(() => !Messages.gemsPurchaseServer.activeSelf));
+        }
+        int red = Red(), blue = Blue();
+        Restore();
+        Restore();
+        Assert.Equal(red, Red());
+        Assert.Equal(blue, Blue());
+
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dataDir, "new-device"));
+        EngineHost.Reset();
+        EngineHost.LoadFirstScene();
+        EngineHost.RunFrames(5);
+        messageBox = MessageBox();
+        Profile("Ava", 0);
+        Messages.gemsPurchaseServer = new GameObject("GemsPurchaseServer");
+        Messages.gemsPurchaseServer.AddComponent<GemsPurchaseList>();
+        red = Red();
+        blue = Blue();
+        Restore();
+        Assert.Equal(red + 9500, Red());
+        Assert.Equal(blue + 50, Blue());
+    }
+
     // Job 22: opening the hunter mode loads the day's online levels beside the own one; the leaderboard ranks the
     // hunters by cups and marks the player's row.
     [Fact]
