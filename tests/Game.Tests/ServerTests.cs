@@ -17,7 +17,7 @@ public class ServerTests : EngineTest
         Directory.CreateDirectory(dataDir);
         File.WriteAllText(settings, "{ \"giftCodes\": [ { \"code\": \"WELCOME50\", \"redGems\": 50 } ], \"events\": {"
             + " \"currentVersion\": \"1.7.02\", \"redGemsOfferTitle\": \"Red offer\", \"mainOfferText\": \"Big pack -20%\","
-            + " \"redGemsShop\": [ {}, {}, {}, {}, { \"cashDiscount\": \"3600\", \"discountPercent\": 20 }, {}, {} ],"
+            + " \"redGemsShop\": [ { \"cashDiscount\": \"\" }, {}, {}, {}, { \"cashDiscount\": \"3600\", \"discountPercent\": 20 }, {}, {} ],"
             + " \"messageOption\": { \"startTime\": \"2024-01-01 00:00:00\", \"endTime\": \"2099-12-31 00:00:00\", \"title\": \"News\", \"text\": \"Leagues open\" } } }");
         server = GameServer.Server.Start(0, settings);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
@@ -134,6 +134,38 @@ public class ServerTests : EngineTest
         Assert.Equal(1, OS_OnlineClass.ServerUpdate.forceUpdateID);
     }
 
+    // Job 14: with the events file's 20% off red pack 5 (and no cash discount on pack 1), the gem shop shows that
+    // pack's badge and its discounted price with the unit of its store price.
+    [Fact]
+    public void GemShopShowsTheServersDiscountedPrice()
+    {
+        Map();
+        Assert.True(Wait(() => GameManager.getStartupClass?.redGemsShop.ElementAtOrDefault(4)?.discountPercent == 20));
+        GameObject root = Hidden("GemShop");
+        ShopManager shop = root.AddComponent<ShopManager>();
+        shop.gemsPurchase = true;
+        shop.shopController = Enumerable.Range(0, 5).Select(i => new shopMan()).ToArray();
+        PersianTextFixed price = null, priceOff = null;
+        GameObject badge = null;
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject pack = Child(root, "Pack" + i);
+            pack.AddComponent<ItemsSelectionScript>().id = 500;
+            price = Text(pack, "_GemsPrice");
+            priceOff = Text(pack, "_GemsPriceOff");
+            Text(pack, "_OffNumber");
+            badge = Child(pack, "OFF_Check");
+        }
+        root.SetActive(true);
+        EngineHost.RunFrames(8);
+
+        // The last pack is pack 5.
+        Assert.True(badge.activeSelf);
+        string storePrice = ShopManager.shopAPrices[4];
+        Assert.Equal(storePrice, price.text);
+        Assert.Equal("3600 " + storePrice.Substring(storePrice.Length - 1), priceOff.text);
+    }
+
     // Job 16: the purchase totals are uploaded after each purchase, and the map's start on a new device (another data
     // folder, so another device id) restores them to the same player.
     [Fact]
@@ -165,6 +197,48 @@ public class ServerTests : EngineTest
         Assert.Equal(40, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_GemsCode_1", 0));
         Assert.Equal(1, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("arenamode_list", -1));
         Assert.Equal("A201", Shown("_msgDescription"));
+    }
+
+    // Job 16: the restore button (id 599), tapped twice on the device whose purchases were uploaded, adds nothing;
+    // tapped on a new device it brings them back.
+    [Fact]
+    public void RestoreAddsThePurchasesOnlyOnADeviceWithoutThem()
+    {
+        Profile("Ava", 0);
+        GameObject sync = new GameObject("GemsPurchaseServer");
+        sync.AddComponent<GemsPurchaseList>();
+        Messages.gemsPurchaseServer = sync;
+        OS_Purchase.GetMessage(0, 9500);
+        Assert.True(Wait(() => !sync.activeSelf));
+        OS_Purchase.GetMessage(1, 50);
+        Assert.True(Wait(() => !sync.activeSelf));
+        void Restore()
+        {
+            ItemsSelectionScript button = new GameObject("Restore").AddComponent<ItemsSelectionScript>();
+            button.id = 599;
+            EngineHost.Tap(button.gameObject);
+            EngineHost.RunFrames(2);
+            Assert.True(Wait(() => !Messages.gemsPurchaseServer.activeSelf));
+        }
+        int red = Red(), blue = Blue();
+        Restore();
+        Restore();
+        Assert.Equal(red, Red());
+        Assert.Equal(blue, Blue());
+
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dataDir, "new-device"));
+        EngineHost.Reset();
+        EngineHost.LoadFirstScene();
+        EngineHost.RunFrames(5);
+        messageBox = MessageBox();
+        Profile("Ava", 0);
+        Messages.gemsPurchaseServer = new GameObject("GemsPurchaseServer");
+        Messages.gemsPurchaseServer.AddComponent<GemsPurchaseList>();
+        red = Red();
+        blue = Blue();
+        Restore();
+        Assert.Equal(red + 9500, Red());
+        Assert.Equal(blue + 50, Blue());
     }
 
     // Job 22: opening the hunter mode loads the day's online levels beside the own one; the leaderboard ranks the
