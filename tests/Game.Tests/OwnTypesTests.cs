@@ -52,6 +52,8 @@ public class OwnTypesTests : EngineTest
     public void HunterSlotStoreIsWrittenAndReadBack()
     {
         BootToMenu();
+        OS_GameplayClass.Upgrade.ProfileStatus.profileSelection = "";
+        OS_GameplayClass.Upgrade.ProfileStatus.profileSelectionID = 0;
         OS_HunterGameMode.GetHunterStore(4, false, true);
 
         OS_HunterGameMode.SetHunterStore(4, 30, 10, 50, 2, 3, string.Empty, "uni4");
