@@ -31,12 +31,7 @@ public class MenuTests : EngineTest
 
         Menu(1);
         p = new ProfilePanel();
-        Tap(p.pickA);
-        Tap(p.name.gameObject);
-        EngineHost.TypeText("Sara");
-        EngineHost.RunFrames(2);
-        Tap(p.pickA);
-        Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+        p.NameAndPlay(p.pickA, "Sara");
         Assert.Equal(120, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
         Assert.Equal(100, OS_GameplayClass.Upgrade.GameInfo.LoadNumberProB("_RedGems", 0));
         Assert.NotEqual("100", PlayerPrefs.GetString("Omid_RedGems", "100"));
@@ -61,13 +56,7 @@ public class MenuTests : EngineTest
         {
             Menu(1);
             ProfilePanel p = new ProfilePanel();
-            GameObject pick = slot == 1 ? p.pickA : p.pickB;
-            Tap(pick);
-            Tap(p.name.gameObject);
-            EngineHost.TypeText("Player" + slot);
-            EngineHost.RunFrames(2);
-            Tap(pick);
-            Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+            p.NameAndPlay(slot == 1 ? p.pickA : p.pickB, "Player" + slot);
         }
 
         OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameB = "";
@@ -89,12 +78,7 @@ public class MenuTests : EngineTest
         for (int made = 0; made < 2; made++)
         {
             ProfilePanel p = new ProfilePanel();
-            Tap(p.pickB);
-            Tap(p.name.gameObject);
-            EngineHost.TypeText("Omid");
-            EngineHost.RunFrames(2);
-            Tap(p.pickB);
-            Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
+            p.NameAndPlay(p.pickB, "Omid");
             OS_OnlineClass.ServerUpdate.AquariumManager.StartEnergy();
             Assert.Equal(200, OS_OnlineClass.ServerUpdate.AquariumManager.GetCurrentEnergy());
             OS_OnlineClass.ServerUpdate.AquariumManager.SetCurrentEnergyReduce(-90);
@@ -429,6 +413,17 @@ public class MenuTests : EngineTest
             panel.AddComponent<ProfileScript>();
             delete.gameObject.SetActive(true);
             deleteB = delete.gameObject;
+        }
+
+        // A slot with no name picked: the panel opens, the name is typed, and the second pick opens the map.
+        public void NameAndPlay(GameObject pick, string typed)
+        {
+            Tap(pick);
+            Tap(name.gameObject);
+            EngineHost.TypeText(typed);
+            EngineHost.RunFrames(2);
+            Tap(pick);
+            Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
         }
 
         private GameObject Pick(int number)

@@ -225,16 +225,7 @@ public class RewardsTests : EngineTest
         Profile("Ava", 0);
         OS_HunterGameMode.totalCups = 100;
         OS_HunterGameMode.totalLostCups = 0;
-        OS_HunterGameMode.GetHunterStore(51, false, true);
-        hunterValue level = new hunterValue();
-        level.id = 1; level.timerEnabled = true; level.mapNumber = "3"; level.subLevelNumber = "1"; level.rndCoinNumber = "300";
-        level.cupNumber = "40"; level.lostCupNumber = "10"; level.redGemsNumber = "20"; level.blueGemsNumber = "2"; level.starsCollect = "0";
-        HunterModeItems row = new GameObject("HunterRow").AddComponent<HunterModeItems>();
-        row.ShowLevelHunter(level);
-        row.setNewHunterOnLevels();
-        OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = true;
-        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 2;
-        OS_GameplayClass.SaveMeEnable = false;
+        HunterLevelPlayed(1, "20", "2");
 
         foreach ((int health, int cups, string shown) in new[] { (2, 108, "+8"), (5, 125, "+17"), (5, 125, "0") })
         {
@@ -257,16 +248,7 @@ public class RewardsTests : EngineTest
     public void AWonHunterLevelPaysTheGemsItShows()
     {
         Profile("Ava", 0);
-        OS_HunterGameMode.GetHunterStore(52, false, true);
-        hunterValue level = new hunterValue();
-        level.id = 2; level.timerEnabled = true; level.mapNumber = "3"; level.subLevelNumber = "1"; level.rndCoinNumber = "300";
-        level.cupNumber = "40"; level.lostCupNumber = "10"; level.redGemsNumber = "450"; level.blueGemsNumber = "6"; level.starsCollect = "0";
-        HunterModeItems row = new GameObject("HunterRow").AddComponent<HunterModeItems>();
-        row.ShowLevelHunter(level);
-        row.setNewHunterOnLevels();
-        OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = true;
-        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 2;
-        OS_GameplayClass.SaveMeEnable = false;
+        HunterLevelPlayed(2, "450", "6");
         OS_GameplayClass.Upgrade.Waves.SetWaveDic("CurrentWave", "5");
         OS_GameplayClass.Upgrade.TowerHealth.SetCastleHealthDic("TotalCastleHealth", "5");
         OS_GameplayClass.Upgrade.TowerHealth.SetCastleHealthDic("CurrentCastleHealth", "5");
@@ -279,6 +261,21 @@ public class RewardsTests : EngineTest
         Assert.Equal("+6", finish.hud_hunter_bluegems.text);
         Assert.Equal(red + 450, Red());
         Assert.Equal(blue + 6, Blue());
+    }
+
+    // An online hunter level of 40 cups (its store slot 50 + id emptied) shown on its row and played.
+    private static void HunterLevelPlayed(int id, string redGems, string blueGems)
+    {
+        OS_HunterGameMode.GetHunterStore(50 + id, false, true);
+        hunterValue level = new hunterValue();
+        level.id = id; level.timerEnabled = true; level.mapNumber = "3"; level.subLevelNumber = "1"; level.rndCoinNumber = "300";
+        level.cupNumber = "40"; level.lostCupNumber = "10"; level.redGemsNumber = redGems; level.blueGemsNumber = blueGems; level.starsCollect = "0";
+        HunterModeItems row = new GameObject("HunterRow").AddComponent<HunterModeItems>();
+        row.ShowLevelHunter(level);
+        row.setNewHunterOnLevels();
+        OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = true;
+        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = 2;
+        OS_GameplayClass.SaveMeEnable = false;
     }
 
     // The level's finish screen (GameManager.finishLevel): result packs, texts and three stars.

@@ -166,8 +166,9 @@ public class ServerTests : EngineTest
         Assert.Equal("3600 " + storePrice.Substring(storePrice.Length - 1), priceOff.text);
     }
 
-    // Job 16: the purchase totals are uploaded after each purchase, and the map's start on a new device (another data
-    // folder, so another device id) restores them to the same player.
+    // Job 16: the purchase totals are uploaded after each purchase; the restore button (id 599), tapped twice on the
+    // same device, adds nothing; the map's start on a new device (another data folder, so another device id) restores
+    // them to the same player.
     [Fact]
     public void PurchaseTotalsAreUploadedAndRestoredOnANewDevice()
     {
@@ -179,13 +180,25 @@ public class ServerTests : EngineTest
         Assert.True(Wait(() => !sync.activeSelf));
         OS_Purchase.GetMessage(1, 40);
         Assert.True(Wait(() => !sync.activeSelf));
+        int red = Red(), blue = Blue();
+        for (int tap = 0; tap < 2; tap++)
+        {
+            ItemsSelectionScript restore = new GameObject("Restore").AddComponent<ItemsSelectionScript>();
+            restore.id = 599;
+            EngineHost.Tap(restore.gameObject);
+            EngineHost.RunFrames(2);
+            Assert.True(Wait(() => !sync.activeSelf));
+        }
+        Assert.Equal(red, Red());
+        Assert.Equal(blue, Blue());
 
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dataDir, "new-device"));
         EngineHost.Reset();
         EngineHost.LoadFirstScene();
         EngineHost.RunFrames(5);
         Profile("Ava", 0);
-        int red = Red(), blue = Blue();
+        red = Red();
+        blue = Blue();
         GameManager map = Map();
         map.gemsPurchaseServer = new GameObject("GemsPurchaseServer");
         map.gemsPurchaseServer.AddComponent<GemsPurchaseList>();
@@ -197,48 +210,6 @@ public class ServerTests : EngineTest
         Assert.Equal(40, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_GemsCode_1", 0));
         Assert.Equal(1, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("arenamode_list", -1));
         Assert.Equal("A201", Shown("_msgDescription"));
-    }
-
-    // Job 16: the restore button (id 599), tapped twice on the device whose purchases were uploaded, adds nothing;
-    // tapped on a new device it brings them back.
-    [Fact]
-    public void RestoreAddsThePurchasesOnlyOnADeviceWithoutThem()
-    {
-        Profile("Ava", 0);
-        GameObject sync = new GameObject("GemsPurchaseServer");
-        sync.AddComponent<GemsPurchaseList>();
-        Messages.gemsPurchaseServer = sync;
-        OS_Purchase.GetMessage(0, 9500);
-        Assert.True(Wait(() => !sync.activeSelf));
-        OS_Purchase.GetMessage(1, 50);
-        Assert.True(Wait(() => !sync.activeSelf));
-        void Restore()
-        {
-            ItemsSelectionScript button = new GameObject("Restore").AddComponent<ItemsSelectionScript>();
-            button.id = 599;
-            EngineHost.Tap(button.gameObject);
-            EngineHost.RunFrames(2);
-            Assert.True(Wait(() => !Messages.gemsPurchaseServer.activeSelf));
-        }
-        int red = Red(), blue = Blue();
-        Restore();
-        Restore();
-        Assert.Equal(red, Red());
-        Assert.Equal(blue, Blue());
-
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dataDir, "new-device"));
-        EngineHost.Reset();
-        EngineHost.LoadFirstScene();
-        EngineHost.RunFrames(5);
-        messageBox = MessageBox();
-        Profile("Ava", 0);
-        Messages.gemsPurchaseServer = new GameObject("GemsPurchaseServer");
-        Messages.gemsPurchaseServer.AddComponent<GemsPurchaseList>();
-        red = Red();
-        blue = Blue();
-        Restore();
-        Assert.Equal(red + 9500, Red());
-        Assert.Equal(blue + 50, Blue());
     }
 
     // Job 22: opening the hunter mode loads the day's online levels beside the own one; the leaderboard ranks the
