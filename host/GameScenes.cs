@@ -66,7 +66,8 @@ public static class GameScenes
 
     // Scenes 4 and up: a level, with its GameManager and HUD texts, the camera with TouchManagment (and the info frame
     // it shows for a new kind of enemy) and the castle (tagged "player", which GameManager's Awake looks for and the
-    // enemies swim to).
+    // enemies swim to). Endless and arena levels show the highscore root, its progress bar and texts; endless levels
+    // also the kill level-up banner with its texts.
     public static void Level()
     {
         GameManager gm = NewGameManager();
@@ -74,6 +75,18 @@ public static class GameScenes
         gm.gemRequirementHUD = Label("GemRequirementHUD");
         gm.waveHUD = Label("WaveHUD");
         gm.coinScoreHUD = Label("CoinHUD");
+        gm.highscoreRoot = new GameObject("HighscoreRoot");
+        gm.highscoreProgress = Child("HighscoreProgress", gm.highscoreRoot);
+        gm.highscoreProgress.AddComponent<Renderer>();
+        gm.highscoreHUD = Label("HighscoreHUD", gm.highscoreRoot);
+        gm.highscoreKillHUD = Label("HighscoreKillHUD", gm.highscoreRoot);
+        gm.lastHighscoreHUD = Label("LastHighscoreHUD", gm.highscoreRoot);
+        gm.highscoreKillLevelUpRoot = Child("KillLevelUp", gm.highscoreRoot);
+        gm.highscoreKillLevelUpHUD = Label("KillLevelUpHUD", gm.highscoreKillLevelUpRoot);
+        gm.highscoreNextKillNumberHUD = Label("NextKillNumberHUD", gm.highscoreKillLevelUpRoot);
+        gm.gemsNumberByKillHUD = Label("GemsByKillHUD", gm.highscoreKillLevelUpRoot);
+        gm.highscoreKillLevelUpRoot.SetActive(false);
+        gm.highscoreRoot.SetActive(false);
         Camera().makeingGameInfoSys = InfoFrame();
         new GameObject("Castle").tag = "player";
     }

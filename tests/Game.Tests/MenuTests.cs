@@ -437,7 +437,7 @@ public class MenuTests : EngineTest
 
     // The map window: LevelsMapProcessor over level tiles (id 3) with the parts it looks for, the season button
     // (198) that opens it, and the level details panel a tile opens.
-    private sealed class LevelsMap
+    internal sealed class LevelsMap
     {
         public readonly LevelsMapProcessor processor;
         public readonly ItemsSelectionScript[] tiles;

@@ -474,40 +474,55 @@ public class TowersAndPowersTests : EngineTest
         Assert.Equal(gems - 10, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
     }
 
-    // The start's own scenes: from scene 0 the menu's profile button opens the map through the loading page, the
-    // map's start button opens level 1 through it and its Continue shows the level; there an ice cube holds a
-    // swimming fish for its 4 s, after which the fish swims on, and no script throws on the way.
-    [Fact]
-    public void LevelOpenedFromTheMapThroughTheLoadingPageRunsTheIceCubeTimer()
+    // The start's own scenes: from scene 0 the menu's profile button (a profile with the given normal levels done,
+    // and what the test gives it) opens the map through the loading page; there the season button shows level 1's
+    // tile of the mode, whose tap and the start button open the level through the loading page, and its Continue
+    // shows the level. Returns the exceptions logged from the menu on.
+    private static List<string> LevelFromTheMap(int mode, int normalLevelsDone = 1, Action profile = null)
     {
         OS_GameplayClass.LanguagesTextAssets.fullLoaded = OS_GameplayClass.LanguagesTextAssets2.fullLoaded = false;
         OS_GameplayClass.Upgrade.Achievements.LanguagesTextAssets.fullLoaded = false;
         OS_GameplayClass.Upgrade.LevelsStatus.generateNewLevelChallenge = false;
+        OS_GameplayClass.Upgrade.LevelsStatus.selectSubLevelID = 1;
         List<string> exceptions = new List<string>();
         EngineHost.LoadFirstScene();
         EngineHost.RunFrames(5);
         Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); });
-        OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = "Player";
-        GameObject profile = Go("Profile");
-        profile.SetActive(false);
-        profile.AddComponent<ItemsSelectionScript>().id = 1860;
-        profile.SetActive(true);
-        Tap(profile);
+        OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameA = OS_GameplayClass.Upgrade.ProfileStatus.profileSelection = "Player";
+        OS_GameplayClass.Upgrade.GameInfo.SaveNumber("_UnlockLevels", normalLevelsDone);
+        profile?.Invoke();
+        GameObject pick = Go("Profile");
+        pick.SetActive(false);
+        pick.AddComponent<ItemsSelectionScript>().id = 1860;
+        pick.SetActive(true);
+        Tap(pick);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == 2, 5));
 
-        GameObject entry = Go("Normal1");
+        GameObject entry = Go("Level1Entry");
         entry.SetActive(false);
         entry.AddComponent<GameLevelManager>().challengeText = new TextAsset("");
-        Go("_gui_level_1").AddComponent<GameStarsManager>().normalMode = new[] { entry };
-        OS_GameplayClass.Upgrade.LevelsStatus.SetLevelDic("SelectLevelID", "1");
-        OS_GameplayClass.Upgrade.LevelsStatus.selectLevelModeID = OS_GameplayClass.Upgrade.LevelsStatus.selectSubLevelID = 1;
-        Tap(Go("gui_startgame", null, 4, 4, true));
+        GameStarsManager stars = Go("_gui_level_1").AddComponent<GameStarsManager>();
+        stars.normalMode = new[] { entry };
+        stars.endlessMode = entry;
+        MenuTests.LevelsMap map = new MenuTests.LevelsMap(mode);
+        Tap(map.season.gameObject);
+        EngineHost.RunSeconds(2);
+        Tap(map.tiles[0].gameObject);
+        Tap(Go("gui_startgame", map.details, 4, 4, true));
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevel == GameScenes.FirstLevelScene, 5));
         EngineHost.RunSeconds(1);
         Assert.False(Camera.main);
         Tap("Continue");
         Assert.True(Camera.main);
+        return exceptions;
+    }
 
+    // The level opened from the map runs the ice cube timer: an ice cube holds a swimming fish for its 4 s, after
+    // which the fish swims on, and no script throws on the way.
+    [Fact]
+    public void LevelOpenedFromTheMapThroughTheLoadingPageRunsTheIceCubeTimer()
+    {
+        List<string> exceptions = LevelFromTheMap(1);
         Meter();
         DragScript ice = PowerButton(OS_GameplayClass.powersN.IceCube, null, 4, -4);
         OS_GameplayClass.Upgrade.Waves.SetWaveDic("CurrentWave", "1");
@@ -522,6 +537,33 @@ public class TowersAndPowersTests : EngineTest
         EngineHost.RunSeconds(1.5f);
         Assert.False(fish.iceActive);
         Assert.NotEqual(held, fish.transform.position);
+        Assert.Empty(exceptions);
+    }
+
+    // An endless level, open to a profile with five normal levels done, opened from the map: its highscore root
+    // shows the last best and follows the score as fish are shot down; at 40 quick kills the kill level-up banner
+    // shows level 2, the next goal (90) and its 2 red gems, which are paid; no script throws on the way.
+    [Fact]
+    public void EndlessLevelFromTheMapShowsTheHighscoreAndTheKillLevelUp()
+    {
+        List<string> exceptions = LevelFromTheMap(4, 5, () => OS_GameplayClass.Upgrade.GameInfo.DispalyScoreInfo("_Endless1", 60));
+        GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
+        Assert.True(gm.highscoreRoot.activeSelf);
+        int gems = 0;
+        for (int i = 0; i < 40; i++)
+        {
+            gems = OS_GameplayClass.Upgrade.GemManager.GetRedGems();
+            OS_GameplayClass.NpcClass.SetTotalForces(Fish(2, 2).gameObject, 1, 1000);
+            EngineHost.RunFrames(2);
+            Assert.Equal(i < 39, !gm.highscoreKillLevelUpRoot.activeSelf);
+        }
+        Assert.Equal("40", gm.highscoreKillHUD.text);
+        Assert.Equal(OS_GameplayClass.Upgrade.GetNumberOnStringDollar(OS_ListScores.HighscoreInTime.GetHighscore()), gm.highscoreHUD.text);
+        Assert.True(OS_ListScores.HighscoreInTime.GetHighscore() > 40 * 5);
+        Assert.Equal("60", gm.lastHighscoreHUD.text);
+        Assert.True(gm.highscoreKillLevelUpRoot.activeSelf);
+        Assert.Equal(new[] { "2", "90", "+2" }, new[] { gm.highscoreKillLevelUpHUD.text, gm.highscoreNextKillNumberHUD.text, gm.gemsNumberByKillHUD.text });
+        Assert.Equal(gems + 2, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
         Assert.Empty(exceptions);
     }
 
