@@ -14,7 +14,8 @@ public class AIScript : MonoBehaviour
 	
 	void OnDisable () 
 	{
-
+		StopAllCoroutines ();
+		processComplated = false;
 	}
 
 	void OnEnable () {
@@ -118,9 +119,10 @@ public class AIScript : MonoBehaviour
 		{
 			countDist = Mathf.Clamp (countDist, 0, 2);
 			distanceEnemy [countDist] = collisionN;
-			// The distance array has one entry per filled slot, matched in the same order by the
-			// next loop.
-			float[] mainDistanceEnemy = new float[countDist + 1];
+			// The distance array has one entry per slot, filled in the order of the filled slots and
+			// matched in the same order by the next loop.
+			float[] mainDistanceEnemy = new float[distanceEnemy.Length];
+			for (int i = 0; i < mainDistanceEnemy.Length; i++) mainDistanceEnemy [i] = Mathf.Infinity;
 			int countMainDist = -1;
 
 			GameObject playerTrans = GameObject.FindWithTag ("player");
@@ -131,7 +133,7 @@ public class AIScript : MonoBehaviour
 				{
 					yield return new WaitForEndOfFrame ();
 					countMainDist ++;
-					countMainDist = Mathf.Clamp (countMainDist, 0, countDist);
+					countMainDist = Mathf.Clamp (countMainDist, 0, mainDistanceEnemy.Length - 1);
 					mainDistanceEnemy [countMainDist] = Vector3.Distance (playerTrans.transform.position, nT.position);	
 				}
 			}	
@@ -160,5 +162,6 @@ public class AIScript : MonoBehaviour
 				countDist = -1;
 			}
 		}
+		processComplated = false;
 	}
 }
