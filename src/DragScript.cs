@@ -32,9 +32,10 @@ public class DragScript : MonoBehaviour
 
     void OnEnable()
     {
-        // Re-enabling drops any pending TimeToReady, whose wait flag could otherwise stay true and
-        // stall the charge check in Update.
+        // Re-enabling drops any pending TimeToReady and clears its wait flag, which could otherwise
+        // stay true and stall the charge check in Update.
         StopAllCoroutines();
+        timeReadyProgressWait = false;
 
         if (powersType == OS_GameplayClass.powersN.Robots)
         {
