@@ -402,9 +402,9 @@ public class ForcesSelection : MonoBehaviour
         if (OS_ListScores.GetGlobalLvlScore() >= repairForces_id)
         {
             OS_GameplayClass.SFX_Manager.SFX_Lose_Play(sfxManager.upgrade);
-            // The amount is passed positive here, while SpawnForces passes -id to spend. The sign
+            // The amount is passed negative here, as SpawnForces passes -id to spend. The sign
             // therefore decides whether score is added or taken.
-            OS_ListScores.SetGlobalLvlScore(repairForces_id);
+            OS_ListScores.SetGlobalLvlScore(-repairForces_id);
             towerRepairReport = true;
             towerDestroyReport = false;
         }
