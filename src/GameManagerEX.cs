@@ -27,6 +27,8 @@ public class GameManagerEX : MonoBehaviour {
     void Update ()
     {
  
+        speedTouch0 = 0f;
+        speedTouch1 = 0f;
         if (Input.touchCount > 1)
         {
  
@@ -50,8 +52,8 @@ public class GameManagerEX : MonoBehaviour {
         }
 		
 		// With varianceInDistances at 1.2, this branch needs touchDelta <= -0.2 and raises
-		// orthographicSize, which zooms out. These values are never reset, so the last reading
-		// keeps applying on later frames.
+		// orthographicSize, which zooms out. The speeds are cleared every frame, so a reading
+		// applies only on the frame in which both touches moved.
 		if (touchDelta + varianceInDistances <= 1 && speedTouch0 > minPinchSpeed && speedTouch1 > minPinchSpeed )
 		{
 			selectedCamera.orthographicSize = (Mathf.Clamp(selectedCamera.orthographicSize + 1f * speed, 5, 17 )) ;
