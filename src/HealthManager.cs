@@ -125,9 +125,8 @@ public class HealthManager : MonoBehaviour
 		float num = UnityEngine.Random.Range(0.15f, 0.3f) / expEffect;
 		expVector2.x = ((!(base.transform.position.x > expVector.x)) ? (0f - num) : num);
 		expVector2.y = ((!(base.transform.position.y > expVector.y)) ? (0f - num) : num);
-		// Moves toward a fixed point near the world origin on the far side from the blast, not
-		// toward an offset from the enemy.
-		base.transform.position = Vector3.MoveTowards(base.transform.position, expVector2, 4f * OS_GameplayClass.Time.deltaTime());
+		// Moves toward an offset from the enemy on the far side from the blast.
+		base.transform.position = Vector3.MoveTowards(base.transform.position, base.transform.position + expVector2, 4f * OS_GameplayClass.Time.deltaTime());
 		// Knockback ends once the enemy is more than 0.15/expEffect from lastPosition.
 		if (Vector3.Distance(base.transform.position, lastPosition) > 0.15f / expEffect)
 		{
