@@ -304,12 +304,12 @@ public class HighscoreManager : MonoBehaviour
 			//--
 			return;
         }
-        // totalLists is created with 30 slots in its field initializer, so this branch only runs
-        // if it has been set to null; more than 30 rows would overflow the array.
-        if ((totalLists == null) && highscoreList)
+        // totalLists is created with 30 slots in its field initializer and is grown here, keeping
+        // existing rows, when the reply holds more rows than it has slots.
+        if ((totalLists == null || totalLists.Length < size) && highscoreList)
         {
             Debug.Log("Build!");
-            totalLists = new GameObject[size + 1];
+            Array.Resize(ref totalLists, size + 1);
         }
         if (highscoreList)
         {
