@@ -237,6 +237,11 @@ public class HunterModeManager : MonoBehaviour
 					getDateTimeStepToStep = 3;
 				}
 			}
+			else
+			{
+				lastUpdateDateServerStr = "Error";
+				getDateTimeStepToStep = 2;
+			}
 		}
 		else
 		{
@@ -296,8 +301,18 @@ public class HunterModeManager : MonoBehaviour
 		int idx = 0;
 		int idx2 = 0;
 		int rankID = 0;
-		if (otherPlayerClone == null)
+		if (otherPlayerClone == null || otherPlayerClone.Length != trophyLen)
 		{
+			if (otherPlayerClone != null)
+			{
+				foreach (GameObject item in otherPlayerClone)
+				{
+					if (item != null)
+					{
+						UnityEngine.Object.Destroy(item);
+					}
+				}
+			}
 			otherPlayerClone = new GameObject[trophyLen];
 		}
 		if (playersMedalClone == null)
@@ -526,8 +541,18 @@ public class HunterModeManager : MonoBehaviour
 		Debug.Log(oneLine);
 		allHunter = int.Parse(strReaderX.ReadLine().ToString().Replace("Total: ", string.Empty)) + offlineHunter;
 		int allHunter2 = allHunter - offlineHunter;
-		if (hunterItemClone == null)
+		if (hunterItemClone == null || hunterItemClone.Length != allHunter)
 		{
+			if (hunterItemClone != null)
+			{
+				foreach (GameObject item in hunterItemClone)
+				{
+					if (item != null)
+					{
+						UnityEngine.Object.Destroy(item);
+					}
+				}
+			}
 			hunterItemClone = new GameObject[allHunter];
 		}
 		hunterItem.SetActive(false);
