@@ -504,6 +504,7 @@ public class LevelCompleteManager : MonoBehaviour
 	{
 		// Counts finished levels in "_rateX". OnEnable shows the rate prompt unless the stored
 		// value is -999.
+		if(OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_rateX" , 0)!=-999)
 		OS_GameplayClass.Upgrade.GameInfo.SaveNumber("_rateX" , OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_rateX" , 0) + 1);
 		
 		OS_GameplayClass.levelIsCompleted = true;
@@ -692,7 +693,8 @@ public class LevelCompleteManager : MonoBehaviour
 			if(hud_hunter_addcups)
 			hud_hunter_addcups.text = "0";
 			
-			// The current star count overwrites the stored best here, even when it is lower.
+			// The current star count replaces the stored best only when it is higher.
+			if(myHuntProfile.starsNumber<countStars)
 			myHuntProfile.starsNumber = countStars;
 			myHuntProfile = OS_HunterGameMode.SetHunterStore(ltOnline , myHuntProfile.winCups , myHuntProfile.lostCups , myHuntProfile.rGems , myHuntProfile.bGems , myHuntProfile.starsNumber , myHuntProfile.shieldTimer , myHuntProfile.hunterUniID);
 			
