@@ -42,24 +42,32 @@ public class LevelsMapProcessor : MonoBehaviour
 	/// </summary>
 	private IEnumerator StartLevelsUpdate()
 	{
-		StartCoroutine (LoadLevels (1));
+		Coroutine load1 = StartCoroutine (LoadLevels (1));
+		Coroutine load2 = null;
+		Coroutine load3 = null;
+		Coroutine load4 = null;
 
 		yield return new WaitForSeconds (0.2f);
 
 		if (OS_GameplayClass.Upgrade.LevelsStatus.modeStatusUnlock >= 2)
-			StartCoroutine (LoadLevels (2));
+			load2 = StartCoroutine (LoadLevels (2));
 
 		yield return new WaitForSeconds (0.2f);
 
 		if (OS_GameplayClass.Upgrade.LevelsStatus.modeStatusUnlock >= 3)
-			StartCoroutine (LoadLevels (3));
+			load3 = StartCoroutine (LoadLevels (3));
 
 		yield return new WaitForSeconds (0.2f);
 
 		if (OS_GameplayClass.Upgrade.LevelsStatus.modeStatusUnlockEndless>0)
-			StartCoroutine (LoadLevels (4));
+			load4 = StartCoroutine (LoadLevels (4));
 
 		yield return new WaitForSeconds (0.2f);
+
+		if (load1 != null) yield return load1;
+		if (load2 != null) yield return load2;
+		if (load3 != null) yield return load3;
+		if (load4 != null) yield return load4;
 
 		OS_ProcessorStatic.MessageManager.LoadingMessageBar(false);
 
@@ -120,7 +128,7 @@ public class LevelsMapProcessor : MonoBehaviour
 			if(mode != gallML.mode)
 				continue;
 
-			if(!avarageParent)
+			if(!avarageParent && gallML.transform.Find(mode<4 ? mStarsAv.mainStarsAvarage.name : mStarsAv.capIcon.name) == null)
 			{
 				GameObject mainStarsAvarageTrans = null;
 				if(mode<4)

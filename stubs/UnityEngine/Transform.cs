@@ -164,6 +164,18 @@ namespace UnityEngine
             }
         }
 
+        // The child with this name, or a path of names down the hierarchy; null when there is none.
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                t = t.childList.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
         internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
