@@ -81,10 +81,10 @@ public class MortarBomb : MonoBehaviour
                     StartCoroutine(Mortarbomb());
                 }
             }
-            else
+            else if (movingBomb)
             {
-                // After the bomb lands, movingBomb is false and the running coroutine gets
-                // stopped.
+                // While waiting for the delay, any running coroutine gets stopped; after the bomb
+                // lands it is left to finish.
                 StopAllCoroutines();
             }
         }
