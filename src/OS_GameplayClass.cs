@@ -3767,7 +3767,7 @@ public class OS_GameplayClass
                     float upRange, int startingRateGem, int upgradeRateGem)
                 {
                     powersClass[id] = new Main();
-                    powersClass[id].unlockPower = false;
+                    powersClass[id].unlockPower = unlockPower;
                     powersClass[id].mainUpgradeID = mainUpgradeID;
                     powersClass[id].startMainUpgradeID = mainUpgradeID;
                     powersClass[id].maxUpgradeID = maxUpgradeID;
