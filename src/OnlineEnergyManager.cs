@@ -33,6 +33,7 @@ public class OnlineEnergyManager : MonoBehaviour
 
     private bool checkingAnyUpdate;
     private bool finishByBlueGems;
+    private Coroutine updateTroopsRoutine;
 
     private Vector4[] vecTime = new Vector4[3];
 
@@ -708,9 +709,12 @@ public class OnlineEnergyManager : MonoBehaviour
             finishByBlueGems = true;
 
             toroopsList[id].aquariumItems[counter].endUpgradeTime = string.Empty;
-            StopCoroutine("UpdateTroopsTime");
+            if (updateTroopsRoutine != null)
+            {
+                StopCoroutine(updateTroopsRoutine);
+            }
             checkingAnyUpdate = true;
-            StartCoroutine(UpdateTroopsTime(true));
+            updateTroopsRoutine = StartCoroutine(UpdateTroopsTime(true));
         }
     }
 
@@ -787,7 +791,7 @@ public class OnlineEnergyManager : MonoBehaviour
 
         if (!checkingAnyUpdate)
         {
-            StartCoroutine(UpdateTroopsTime(false));
+            updateTroopsRoutine = StartCoroutine(UpdateTroopsTime(false));
         }
 
         mainScrollMan.stopScrolBar = toroopsManager.troopsRoot.activeSelf;
