@@ -57,7 +57,7 @@ void OnEnable ()
             target.transform.position = new Vector3(target.transform.position.x, startEndVector.x, target.transform.position.z);
         }
         else{
-            target.transform.position = new Vector3(startEndVector.y, target.transform.position.y, target.transform.position.z);
+            target.transform.position = new Vector3(startEndVector.x, target.transform.position.y, target.transform.position.z);
         }
 
         dargVectorMain = startEndVector.x;
