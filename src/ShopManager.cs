@@ -195,7 +195,9 @@ public class ShopManager : MonoBehaviour {
 						shopController[shopN].unlockOnLevel=0;
 					}
 				if(OS_GameplayClass.Upgrade.LevelsStatus.GetLevelDicInt("UnlockNormalMode")<(shopController[shopN].unlockOnLevel)){
-					lockTools.SetActive(true);
+					if(lockTools!=null){
+						lockTools.SetActive(true);
+					}
 					if(unlockInfo!=null){
 						// Builds the unlock hint from language text IDs and the level, shown as
 						// "<level>-3".
