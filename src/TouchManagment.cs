@@ -3049,6 +3049,8 @@ public class TouchManagment : MonoBehaviour {
 			}
 		}
 
+		earnpointOnPaths = 11;
+
 		if ( eLenSupport == 0 ){
 			earnpointOnPaths = 1;
 		}
