@@ -245,8 +245,8 @@ public class TowerDefenseScript : MonoBehaviour {
 		type = 2;
 		}
 	
-    // Past level 0 the charge is the price of the previous level; at level 0 it is the base price.
-    if (forcesSel.upgrade_body_ID > 0)
+    // Past level 1 the charge is the price of the previous level; at level 1 or below it is the base price.
+    if (forcesSel.upgrade_body_ID > 1)
         gemsCountTemp = GetNeedCoinsToUpgrade(type, forcesSel.upgrade_body_ID - 1);
     else
         gemsCountTemp = up_body;
@@ -1014,7 +1014,7 @@ public class TowerDefenseScript : MonoBehaviour {
 			changeBullet = upgradeManage.changeTowerManager.upgradeTrans[nUP].extraOption[forcesSel.towerUpgradeType].changeBullet;
 			}	
 		if (upgradeManage.changeTowerManager.upgradeTrans[nUP].extraOption[forcesSel.towerUpgradeType].bulletSplash != null) {
-			tankManagment.bulletSplash.gameObject.SetActive(false);
+			if (tankManagment.bulletSplash != null) tankManagment.bulletSplash.gameObject.SetActive(false);
 			tankManagment.bulletSplash = upgradeManage.changeTowerManager.upgradeTrans[nUP].extraOption[forcesSel.towerUpgradeType].bulletSplash;
 			}
 		if (upgradeManage.changeTowerManager.upgradeTrans[nUP].extraOption[forcesSel.towerUpgradeType].areaSplash > 0) {
