@@ -1807,13 +1807,12 @@ public class ArenaManager : MonoBehaviour
 			return;
 		}
 		
-		// totalLists is created with 30 slots when the object is built, so this branch only runs
-		// if the field was set to null. A server total above 30 would then index past the end of
-		// the array in the loop below.
-		if(totalLists == null)
+		// totalLists is created with 30 slots when the object is built and is grown here, keeping
+		// existing rows, when the server total needs more slots.
+		if(totalLists == null || totalLists.Length < serverTotal)
 		{
 			Debug.Log("Build!");
-			totalLists = new GameObject[serverTotal + 1];
+			System.Array.Resize(ref totalLists, serverTotal + 1);
 		}
 		
 		
