@@ -354,7 +354,7 @@ public class MenuTests : EngineTest
     }
 
     // Job 31, the zoom screen: two fingers moving together zoom the camera out (a larger size), and moving apart
-    // zoom it back in.
+    // zoom it back in; the zoom stops when the fingers are lifted.
     [Fact]
     public void PinchWithTwoTouchesZoomsTheCameraOutAndIn()
     {
@@ -369,6 +369,9 @@ public class MenuTests : EngineTest
         EngineHost.MoveTouches((new Vector2(300, 300), new Vector2(200, 300)), (new Vector2(700, 300), new Vector2(800, 300)));
         EngineHost.RunFrames(3);
         Assert.True(zoom.selectedCamera.orthographicSize < size);
+        size = zoom.selectedCamera.orthographicSize;
+        EngineHost.RunFrames(3);
+        Assert.Equal(size, zoom.selectedCamera.orthographicSize);
     }
 
     private static ItemsSelectionScript Option(int id)
