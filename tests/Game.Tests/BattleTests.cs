@@ -242,12 +242,13 @@ public class BattleTests : EngineTest
 
     // Job 11: the last wave's enemy hits the castle (4 of 5 left): the finish screen shows 2 stars and pays its
     // gems, the sub-level's stars are stored, the next level unlocks and the win counts toward the rate prompt
-    // (read by the map with LoadNumberStatic).
+    // (read by the map with LoadNumberStatic); a player who turned the rate prompt off keeps it off.
     [Fact]
     public void LevelEndGivesStarsGemsAndUnlocksTheNextLevel()
     {
         OpenLevel(Wave(1, "010000"), 1, level: 2, subLevel: 3);
         int gems = Gems();
+        OS_GameplayClass.Upgrade.GameInfo.SaveNumber("_rateX", -999);
         EngineHost.Tap(startPoint);
 
         Assert.True(EngineHost.RunUntil(() => finish.gameObject.activeSelf, 30));
@@ -261,6 +262,7 @@ public class BattleTests : EngineTest
         Assert.Equal(2, OS_GameplayClass.Upgrade.LevelsStatus.unlockLevelStar);
         Assert.Equal(2, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_UnlockLevels", 1));
         Assert.Equal(1, OS_GameplayClass.Upgrade.GameInfo.LoadNumberStatic("_VoteOfGame", 0));
+        Assert.Equal(-999, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("_rateX", 0));
     }
 
     // Wave parsing and spawn timing: each wave reads its own block of the text; a group's enemies (count + 1)
