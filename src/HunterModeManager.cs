@@ -326,7 +326,7 @@ public class HunterModeManager : MonoBehaviour
 				UnityEngine.Object.Destroy(playersMedalClone[j]);
 			}
 		}
-		bool xoz = false;
+		bool medalsDone = false;
 		int i = 1;
 		float extraSpace = 0f;
 		int leaugeAward = 0;
@@ -379,10 +379,10 @@ public class HunterModeManager : MonoBehaviour
 				if (idx > conX + 3)
 				{
 					idx = conX + 3;
-					xoz = true;
+					medalsDone = true;
 				}
 				rankID = 1;
-				if (!xoz)
+				if (!medalsDone)
 				{
 					if (playersMedalClone[idx - 1] == null)
 					{
