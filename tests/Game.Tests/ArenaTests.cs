@@ -5,7 +5,7 @@ using Xunit;
 using Arena = OS_OnlineClass.ArenaMode;
 using Energy = OS_OnlineClass.ArenaMode.OtherPlayerFighting.EnergyClass;
 
-// Jobs 19, 20, 21: the arena through the scripts that call OS_OnlineClass.ArenaMode. The arena window and the
+// The arena through the scripts that call OS_OnlineClass.ArenaMode. The arena window and the
 // rank list sit on inactive objects (their OnEnable asks the server); the buttons on them are tapped as in the game.
 public class ArenaTests : EngineTest
 {
@@ -93,7 +93,7 @@ public class ArenaTests : EngineTest
         Tap(Button(930, camera));
     }
 
-    // Jobs 19, 20: a new profile has 25 blue gems; a buy spends them and is saved; a buy, or a shop refresh
+    // A new profile has 25 blue gems; a buy spends them and is saved; a buy, or a shop refresh
     // (7 blue gems), that the balance cannot pay is refused and opens the gem shop on its blue tab.
     [Fact]
     public void ToolsShopBuySpendsBlueGemsAndAShortBuyOpensTheGemShop()
@@ -119,7 +119,7 @@ public class ArenaTests : EngineTest
         Assert.Equal(5, Arena.GetBlueGems());
     }
 
-    // Job 20: a bought tool lands in the inventory, is dragged onto an equipment slot, and once the fight starts
+    // A bought tool lands in the inventory, is dragged onto an equipment slot, and once the fight starts
     // the tower it belongs to (tool 7, the tank tower) reads its power: +20% damage; the fight spends one use.
     [Fact]
     public void ABoughtToolEquippedForTheFightRaisesItsTowersDamage()
@@ -150,7 +150,7 @@ public class ArenaTests : EngineTest
         Assert.Equal("[7]\n[20]]\n[9]", Saved("_Arena_ListTools_00"));
     }
 
-    // Job 19: with a rival chosen, the fight button opens the start panel when the energy is there; the start
+    // With a rival chosen, the fight button opens the start panel when the energy is there; the start
     // costs 2 of the 10; a point comes back each 15 minutes of server time, never past the maximum.
     [Fact]
     public void AFightCostsEnergyWhichComesBackWithTheMinutesUpToItsMaximum()
@@ -176,7 +176,7 @@ public class ArenaTests : EngineTest
         Assert.Equal("-:-", Energy.TimerForAnyEnergy());
     }
 
-    // Job 19: the finish panel of a won arena fight adds its XP; crossing the 1000 XP of level 0 raises the
+    // The finish panel of a won arena fight adds its XP; crossing the 1000 XP of level 0 raises the
     // arena level, pays a blue gem for it beside the win's, and the bar counts up to the new level.
     [Fact]
     public void AWonFightsXPRaisesTheArenaLevelAtTheThreshold()
@@ -208,7 +208,7 @@ public class ArenaTests : EngineTest
         Assert.Equal("1", finish.arenaHighscore.hud_arena_levelup.text);
     }
 
-    // Job 21: Mia posts her score in challenge 1 on her device; on another device Rex picks her row and beats it
+    // Mia posts her score in challenge 1 on her device; on another device Rex picks her row and beats it
     // by more than 300, the won fight sending his score and record with her id. Back on her device her list
     // shows his revenge entry; its button costs the 3 energy of a revenge and makes him the rival of her score.
     [Fact]

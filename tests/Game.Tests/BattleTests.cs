@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 10 and 11: a level played from its challenge text to its end, through TouchManagment, the enemies'
+// A level played from its challenge text to its end, through TouchManagment, the enemies'
 // scripts and the finish screen, and the rules they rest on.
 public class BattleTests : EngineTest
 {
@@ -157,7 +157,7 @@ public class BattleTests : EngineTest
         return lc;
     }
 
-    // Job 6: the challenge text gives two waves; a tap on the start button starts wave 1, whose enemy follows the
+    // The challenge text gives two waves; a tap on the start button starts wave 1, whose enemy follows the
     // path into the castle, which loses health; the next wave called early pays coins.
     [Fact]
     public void LevelPlaysItsChallengeWavesAlongThePathIntoTheCastle()
@@ -184,7 +184,7 @@ public class BattleTests : EngineTest
         Assert.True(OS_ListScores.GetGlobalLvlScore() > coins);
     }
 
-    // Job 10: taps on the speed, pause and continue buttons (pause freezes the enemy and keeps the speed, x2 moves
+    // Taps on the speed, pause and continue buttons (pause freezes the enemy and keeps the speed, x2 moves
     // it twice as far as x1), then restart and back to the menu.
     [Fact]
     public void PauseSpeedRestartAndBackToMenu()
@@ -240,7 +240,7 @@ public class BattleTests : EngineTest
         Assert.Equal(-1, OS_GameplayClass.Upgrade.LevelsStatus.GetLevelDicInt("CurrentLevel"));
     }
 
-    // Job 11: the last wave's enemy hits the castle (4 of 5 left): the finish screen shows 2 stars and pays its
+    // The last wave's enemy hits the castle (4 of 5 left): the finish screen shows 2 stars and pays its
     // gems, the sub-level's stars are stored, the next level unlocks and the win counts toward the rate prompt
     // (read by the map with LoadNumberStatic); a player who turned the rate prompt off keeps it off.
     [Fact]

@@ -7,7 +7,7 @@ using static MenuParts;
 // upgrade price and cap, gem spending refused when short, achievement progress and reward, the daily bonus box.
 public class EconomyTests : EngineTest
 {
-    // Job 12: the first tap selects an upgrade tile, a second tap while its buy button shows buys a level with red
+    // The first tap selects an upgrade tile, a second tap while its buy button shows buys a level with red
     // gems; the level is saved and every tile reloads its buy button on the new balance.
     [Fact]
     public void UpgradeShopBuysTheSelectedTileWithRedGems()
@@ -31,7 +31,7 @@ public class EconomyTests : EngineTest
         Assert.False(castle.itemsUpgradeAccess.gameObject.activeSelf);
     }
 
-    // Job 12: after a buy every tile reloads on the new balance, and then the reload ends.
+    // After a buy every tile reloads on the new balance, and then the reload ends.
     [Fact]
     public void UpgradeTilesReloadOnceAfterABuy()
     {
@@ -46,7 +46,7 @@ public class EconomyTests : EngineTest
         Assert.False(OS_GameplayClass.Upgrade.itemsUpgradeNow);
     }
 
-    // Job 13: the tool shop lists its prices and locks tools above the player's level; a tap buys one tool with
+    // The tool shop lists its prices and locks tools above the player's level; a tap buys one tool with
     // gems, the count is shown and saved; closing the shop puts its list scroll back.
     [Fact]
     public void ToolShopSellsToolsForGemsAndLocksThoseAboveTheLevel()
@@ -72,7 +72,7 @@ public class EconomyTests : EngineTest
         Assert.Equal(15f, shop.scroll.dargVectorMain);
     }
 
-    // Job 18: spending gems completes the spend achievement, which pays its gems once and pops up its reward;
+    // Spending gems completes the spend achievement, which pays its gems once and pops up its reward;
     // the achievements window lists every achievement with its progress and the count completed.
     [Fact]
     public void SpendingCompletesAnAchievementWhoseRewardPopsUpAndTheWindowShowsProgress()

@@ -9,7 +9,7 @@ using LevelsStatus = OS_GameplayClass.Upgrade.LevelsStatus;
 // each started by a tap, typed text, a key or a GUI button on the blank objects the scripts look for.
 public class MenuTests : EngineTest
 {
-    // Job 2: a profile gets its name from the on-screen keyboard and is picked; what it saves is kept under its
+    // A profile gets its name from the on-screen keyboard and is picked; what it saves is kept under its
     // name, encoded; deleting a profile removes its values and leaves the other's.
     [Fact]
     public void ProfileIsNamedWithTheKeyboardPickedAndDeletedWithItsOwnEncodedValues()
@@ -47,7 +47,7 @@ public class MenuTests : EngineTest
         Assert.True(p.panel.activeSelf);
     }
 
-    // Job 2: two profiles named and played are back in their slots when the game starts again on the same data
+    // Two profiles named and played are back in their slots when the game starts again on the same data
     // folder: picking one opens the map as that profile.
     [Fact]
     public void SavedProfilesAreBackInTheirSlotsAfterARestart()
@@ -68,7 +68,7 @@ public class MenuTests : EngineTest
         Assert.Equal("Player2", OS_GameplayClass.Upgrade.ProfileStatus.profileUsernameB);
     }
 
-    // Jobs 2, 23: a deleted profile takes its troop camp with it: the same name made again starts the camp with
+    // A deleted profile takes its troop camp with it: the same name made again starts the camp with
     // the start's energy, not the old one's.
     [Fact]
     public void AProfileMadeAgainAfterItsDeleteStartsANewTroopCamp()
@@ -90,7 +90,7 @@ public class MenuTests : EngineTest
         }
     }
 
-    // Job 3: the option buttons turn music and sound off and on; the music player follows, and a button made
+    // The option buttons turn music and sound off and on; the music player follows, and a button made
     // later (the next menu) reads the choice back.
     [Fact]
     public void OptionButtonsTurnMusicAndSoundOffAndOnAndKeepTheChoice()
@@ -119,7 +119,7 @@ public class MenuTests : EngineTest
         Assert.False(musicButton.target.activeSelf);
     }
 
-    // Job 4: the season button opens the map, which shows each level's stars and lock from the saved results;
+    // The season button opens the map, which shows each level's stars and lock from the saved results;
     // a level and sub-level are chosen and the start button opens the loading screen, which opens that level.
     [Fact]
     public void LevelMapShowsStarsAndLocksAndTheLoadingScreenOpensTheChosenLevel()
@@ -214,7 +214,7 @@ public class MenuTests : EngineTest
         Assert.Equal(4, LevelsStatus.modeStatusUnlockEndless);
     }
 
-    // Job 5: an unlock help panel shows once its level is reached and is marked seen when closed; the info screen
+    // An unlock help panel shows once its level is reached and is marked seen when closed; the info screen
     // opens on the towers tab, a tower icon shows its text and bars, and the enemies tab swaps the pages.
     [Fact]
     public void HelpPanelShowsOnceAndTheInfoScreenShowsTabsAndTowerInfo()
@@ -251,7 +251,7 @@ public class MenuTests : EngineTest
         Assert.False(info.grid.gridSelection[0].activeSelf);
     }
 
-    // Job 5, the in-game info frame: a new enemy's frame shows its entry and marks it seen, so the next level's
+    // The in-game info frame: a new enemy's frame shows its entry and marks it seen, so the next level's
     // touch manager no longer counts it as new; its more-info button pauses the game on the full info page.
     [Fact]
     public void NewEnemyInfoFrameMarksTheEnemySeenAndItsMoreButtonPausesOnTheFullInfo()
@@ -285,7 +285,7 @@ public class MenuTests : EngineTest
         Assert.True(Part(frame.transform, "FullInfo").gameObject.activeSelf);
     }
 
-    // Job 31: the developer screens: the connection screen's GUI buttons post to the server, the hack test's
+    // The developer screens: the connection screen's GUI buttons post to the server, the hack test's
     // button adds test gems, the zoom screen's buttons tune its step, the fps label counts, the cheat items give
     // gems and wipe the save, and the "s" key makes an item catch the log.
     [Fact]
@@ -353,7 +353,7 @@ public class MenuTests : EngineTest
         Assert.Equal(120, OS_GameplayClass.Upgrade.GemManager.GetRedGems());
     }
 
-    // Job 31, the zoom screen: two fingers moving together zoom the camera out (a larger size), and moving apart
+    // The zoom screen: two fingers moving together zoom the camera out (a larger size), and moving apart
     // zoom it back in; the zoom stops when the fingers are lifted.
     [Fact]
     public void PinchWithTwoTouchesZoomsTheCameraOutAndIn()

@@ -50,7 +50,7 @@ public class OnlineTimeTests : EngineTest
         EngineHost.RunSeconds(seconds);
     }
 
-    // Job 23: energy collected, troops added until the camp is full, an upgrade timer that raises the troop.
+    // Energy collected, troops added until the camp is full, an upgrade timer that raises the troop.
     [Fact]
     public void TroopCampCollectsEnergyFillsTheCampAndLevelsUpATroopWhenItsTimerEnds()
     {

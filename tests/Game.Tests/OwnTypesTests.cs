@@ -18,7 +18,7 @@ public class OwnTypesTests : EngineTest
         Assert.Equal(1, Application.loadedLevel);
     }
 
-    // Job 6: as a wave spawns, each group's enemy id becomes a normal, wizard or boss kind and picks its prefab.
+    // As a wave spawns, each group's enemy id becomes a normal, wizard or boss kind and picks its prefab.
     [Fact]
     public void WaveGroupIdsPickTheirEnemyKindAndPrefab()
     {
@@ -47,7 +47,7 @@ public class OwnTypesTests : EngineTest
         Assert.Equal(new[] { "N7", "W1", "B1", "N12", null }, picked);
     }
 
-    // Job 22: a hunter slot is written and read back per field; clearing rewards, a lost run and destroying it.
+    // A hunter slot is written and read back per field; clearing rewards, a lost run and destroying it.
     [Fact]
     public void HunterSlotStoreIsWrittenAndReadBack()
     {
@@ -84,7 +84,7 @@ public class OwnTypesTests : EngineTest
         Assert.Equal(string.Empty, s.hunterUniID);
     }
 
-    // Job 22: a generated hunter level fills its row; tapping play hands the row's level to the level it opens.
+    // A generated hunter level fills its row; tapping play hands the row's level to the level it opens.
     [Fact]
     public void HunterRowShowsItsLevelAndHandsItOnWhenPlayed()
     {
@@ -148,7 +148,7 @@ public class OwnTypesTests : EngineTest
         Assert.Equal(int.Parse(level.redGemsNumber), OS_HunterGameMode.GetHunterDicInt("RedGemsSelect"));
     }
 
-    // Job 5: tapping an info tab marks its cell in the tab row and hands the tab to the info screen; a locked tab does nothing.
+    // Tapping an info tab marks its cell in the tab row and hands the tab to the info screen; a locked tab does nothing.
     [Fact]
     public void InfoTabTapMarksItsGridCell()
     {

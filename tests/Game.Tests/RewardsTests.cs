@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static OnlineParts;
 
-// Jobs 15, 16, 19 and 22: the rewards the game gives outside a level's own gems (free gems, donations, the arena's
+// The rewards the game gives outside a level's own gems (free gems, donations, the arena's
 // daily blue gems by rank, the hunter leagues' awards and a hunter level's cups), through the scripts that give them.
 public class RewardsTests : EngineTest
 {
@@ -40,7 +40,7 @@ public class RewardsTests : EngineTest
         base.Dispose();
     }
 
-    // Job 15: Telegram's prompt opens the shop on its third tab; there and from the shop's own buttons each free-gems
+    // Telegram's prompt opens the shop on its third tab; there and from the shop's own buttons each free-gems
     // button opens its page, and coming back to the game grants its gems once (Telegram 150, rate and Instagram 100);
     // a second tap on a used button opens the page again but grants nothing.
     [Fact]
@@ -75,7 +75,7 @@ public class RewardsTests : EngineTest
             Assert.InRange(OS_GameplayClass.Upgrade.GameInfo.LoadNumber(key, 0), 11, 30);
     }
 
-    // Job 16: a new player's first map start finds no member for its device and registers one; the members view
+    // A new player's first map start finds no member for its device and registers one; the members view
     // reads a member by the number the shop shows (22222 + id) and sends the donation written in its field
     // ("red|blue"); it reaches the player at their next map start, once, and the view then shows it delivered.
     [Fact]
@@ -127,7 +127,7 @@ public class RewardsTests : EngineTest
         Assert.True(Wait(() => !map.gemsPurchaseServer.activeSelf));
     }
 
-    // Job 19: opening the arena ranks the player; the day's first opening pays the blue gems of the player's rank
+    // Opening the arena ranks the player; the day's first opening pays the blue gems of the player's rank
     // (rank 1: 20, rank 2: 15) with a message, then shows the amount collected; a second opening that day pays nothing.
     [Fact]
     public void TheArenaPaysTheDailyBlueGemsOfThePlayersRankOncePerDay()
@@ -184,7 +184,7 @@ public class RewardsTests : EngineTest
         return arena;
     }
 
-    // Job 22: the hunter levels reply's league lines give the awards (daily 300|200|150|100|50, weekly
+    // The hunter levels reply's league lines give the awards (daily 300|200|150|100|50, weekly
     // 1500|1000|600|400|200) and HunterBonus the player's places in the leagues that ended: 2nd daily and 1st weekly
     // pay 200 + 1500 red gems and a sixtieth of that in blue, with the message. The daily league's board that follows
     // (from the server stand-in) shows its awards on the medals and pays nothing again.
@@ -217,7 +217,7 @@ public class RewardsTests : EngineTest
         Assert.Equal(red + 1700, Red());
     }
 
-    // Job 22: a won online hunter level adds the level's cups by the stars it beats (the best stars are kept): one
+    // A won online hunter level adds the level's cups by the stars it beats (the best stars are kept): one
     // star of 40 cups gives 8, then three stars (two new) 17, then three again nothing.
     [Fact]
     public void AHunterLevelAddsCupsOnlyForNewStars()
@@ -243,7 +243,7 @@ public class RewardsTests : EngineTest
         Assert.Equal(3, OS_HunterGameMode.GetHunterStore(51, false, false).starsNumber);
     }
 
-    // Job 22: a won online hunter level pays the red and blue gems its finish screen shows.
+    // A won online hunter level pays the red and blue gems its finish screen shows.
     [Fact]
     public void AWonHunterLevelPaysTheGemsItShows()
     {

@@ -40,7 +40,7 @@ public class ServerTests : EngineTest
         base.Dispose();
     }
 
-    // Job 19: each new player registers (its id is saved), then the rank list shows it at the rank its score gives.
+    // Each new player registers (its id is saved), then the rank list shows it at the rank its score gives.
     [Fact]
     public void HighscoreManagerRegistersThePlayerAndRanksItByScore()
     {
@@ -83,7 +83,7 @@ public class ServerTests : EngineTest
         Assert.Equal(2000, OS_GameplayClass.Upgrade.GameInfo.GetDispalyScoreInfo("_ArenaPro1", 0));
     }
 
-    // Job 15: a gift code typed after a tap on the code button grants its gems once; the same code again and an
+    // A gift code typed after a tap on the code button grants its gems once; the same code again and an
     // unknown code give nothing.
     [Fact]
     public void GiftCodeGrantsItsGemsOnlyOnce()
@@ -106,7 +106,7 @@ public class ServerTests : EngineTest
         Assert.Equal("WELCOME50", OS_GameplayClass.Upgrade.GameInfo.LoadString("gcodx", ""));
     }
 
-    // Job 24: the map's GameManager reads the events file through the framework's WebRequest and shows its offers,
+    // The map's GameManager reads the events file through the framework's WebRequest and shows its offers,
     // discount, news and the newer version.
     [Fact]
     public void GameManagerReadsTheEventsFile()
@@ -134,7 +134,7 @@ public class ServerTests : EngineTest
         Assert.Equal(1, OS_OnlineClass.ServerUpdate.forceUpdateID);
     }
 
-    // Job 14: with the events file's 20% off red pack 5 (and no cash discount on pack 1), the gem shop shows that
+    // With the events file's 20% off red pack 5 (and no cash discount on pack 1), the gem shop shows that
     // pack's badge and its discounted price with the unit of its store price.
     [Fact]
     public void GemShopShowsTheServersDiscountedPrice()
@@ -166,7 +166,7 @@ public class ServerTests : EngineTest
         Assert.Equal("3600 " + storePrice.Substring(storePrice.Length - 1), priceOff.text);
     }
 
-    // Job 16: the purchase totals are uploaded after each purchase; the restore button (id 599), tapped twice on the
+    // The purchase totals are uploaded after each purchase; the restore button (id 599), tapped twice on the
     // same device, adds nothing; the map's start on a new device (another data folder, so another device id) restores
     // them to the same player.
     [Fact]
@@ -212,7 +212,7 @@ public class ServerTests : EngineTest
         Assert.Equal("A201", Shown("_msgDescription"));
     }
 
-    // Job 22: opening the hunter mode loads the day's online levels beside the own one; the leaderboard ranks the
+    // Opening the hunter mode loads the day's online levels beside the own one; the leaderboard ranks the
     // hunters by cups and marks the player's row.
     [Fact]
     public void HunterModeManagerLoadsTheLevelsAndTheLeaderboard()
@@ -244,7 +244,7 @@ public class ServerTests : EngineTest
         Assert.Equal(new[] { false, true }, rows.Select(l => l.playerClass.select.activeSelf));
     }
 
-    // Job 17: the server's date comes to DailyBonus through getDateServer.php; the first day's box is opened.
+    // The server's date comes to DailyBonus through getDateServer.php; the first day's box is opened.
     [Fact]
     public void DailyBonusTakesTheServerDateAndGivesTheFirstDay()
     {
@@ -273,7 +273,7 @@ public class ServerTests : EngineTest
         Assert.Equal("+10", daily.collectText.text);
     }
 
-    // Job 25: the message SendMassageToServer sends is kept by the server under the player's arena id.
+    // The message SendMassageToServer sends is kept by the server under the player's arena id.
     [Fact]
     public void SendMassageToServerStoresTheMessage()
     {

@@ -6,7 +6,7 @@ using Soomla.Store;
 using Soomla.Store.Example;
 using Xunit;
 
-// Jobs 14 and 26-30: the gem shop with the store, cloud save, ads, rate the app, Persian text, analytics.
+// The gem shop with the store, cloud save, ads, rate the app, Persian text, analytics.
 // The store, Play Games and the ad network are stand-ins with static state: each test sets the game's own flags it
 // relies on and measures from what it finds, never from a count another test may have left.
 public class ServicesTests : EngineTest
@@ -68,7 +68,7 @@ public class ServicesTests : EngineTest
         return log.ToString().Split('\n').Last(l => l.StartsWith("[OpenURL] ")).Substring(10).TrimEnd('\r');
     }
 
-    // Jobs 14 and 30: a pack bought from the shop ends unpaid and grants nothing; the store's paid report is
+    // A pack bought from the shop ends unpaid and grants nothing; the store's paid report is
     // granted, with its order id and token where the server report reads them; a forged payload is refused.
     // Each step sends its shop event to analytics.
     [Fact]
@@ -92,7 +92,7 @@ public class ServicesTests : EngineTest
             Analytics.gua.sentHits.Skip(hits).Where(h => h.category == "Shop").Select(h => h.action));
     }
 
-    // Job 26: after signing in from the menu, a save writes data.dat and the Play Games saved game; on a device with
+    // After signing in from the menu, a save writes data.dat and the Play Games saved game; on a device with
     // cleared preferences, signing in brings the saved values back.
     [Fact]
     public void CloudSaveWritesTheSavedGameAndBringsItBackOnClearedPreferences()
@@ -121,7 +121,7 @@ public class ServicesTests : EngineTest
         Assert.Equal(4321, OS_GameplayClass.Upgrade.GameInfo.LoadNumber("CloudTest", 0));
     }
 
-    // Job 27: the menu's ad plugin creates the banner and, every few calls, shows an interstitial; once enough
+    // The menu's ad plugin creates the banner and, every few calls, shows an interstitial; once enough
     // gems were bought the banner is turned off and no interstitial is shown any more.
     [Fact]
     public void AdsShowUntilEnoughGemsWereBought()
@@ -148,7 +148,7 @@ public class ServicesTests : EngineTest
         Assert.Equal(shown + 1, ads.InterstitialsShown);
     }
 
-    // Job 27: after the start the banner is shown, and a later request to show it shows it again.
+    // After the start the banner is shown, and a later request to show it shows it again.
     [Fact]
     public void BannerShowsAfterTheStart()
     {
@@ -160,7 +160,7 @@ public class ServicesTests : EngineTest
         Assert.True(ads.BannerVisible);
     }
 
-    // Job 28: the rate button opens the chosen market's app page, and once rated that market's comment page.
+    // The rate button opens the chosen market's app page, and once rated that market's comment page.
     [Fact]
     public void RateButtonOpensEachMarketsAppPageThenItsCommentPage()
     {
@@ -184,7 +184,7 @@ public class ServicesTests : EngineTest
         Assert.False(rate.target.activeSelf);
     }
 
-    // Job 29: in the Persian game a Persian line is shown in joined letter forms (lam-alef as one), right to left,
+    // In the Persian game a Persian line is shown in joined letter forms (lam-alef as one), right to left,
     // with Persian digits; an English line beside it stays as written.
     [Fact]
     public void PersianLineIsShapedInDisplayOrderAndAnEnglishLineIsUnchanged()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : EngineTest
 {
-    // Job 1: scene 0's boot script loads the menu, whose GameManager sets up profiles and language.
+    // Scene 0's boot script loads the menu, whose GameManager sets up profiles and language.
     [Fact]
     public void BootSceneMovesOnToTheMenuWhichSetsUpProfilesAndLanguage()
     {

@@ -334,7 +334,7 @@ public class TowersAndPowersTests : EngineTest
         return ws.gameObject;
     }
 
-    // Job 7: a tap on a build point, on the tank icon and on the confirm marker builds a tank for its price in level
+    // A tap on a build point, on the tank icon and on the confirm marker builds a tank for its price in level
     // coins; once built it turns and fires at an enemy in its range and not at one outside it; the tower's menu
     // upgrades it and sells it, the sale paid back at the build point.
     [Fact]
@@ -415,7 +415,7 @@ public class TowersAndPowersTests : EngineTest
         Assert.Equal(hm.maxHealth, hm.health);
         Assert.True(fish.health < fish.maxHealth);
     }
-    // Job 8: once the first wave runs, the rain of fire button charges (10 s); with the power meter full a tap
+    // Once the first wave runs, the rain of fire button charges (10 s); with the power meter full a tap
     // takes a bomb from it and lets it go above the enemy, the meter pays the power's 120 points, and the bomb
     // falls and its explosion hits the fish.
     [Fact]
@@ -567,7 +567,7 @@ public class TowersAndPowersTests : EngineTest
         Assert.Empty(exceptions);
     }
 
-    // Job 9: the tools panel opens with a tap (the game pauses); the extra health tool adds 5 to the castle and
+    // The tools panel opens with a tap (the game pauses); the extra health tool adds 5 to the castle and
     // uses up the one the profile bought; the helicopter tool calls the helicopter, which closes the panel,
     // flies at the enemy and shoots it, each shot taken from the bought ammunition.
     [Fact]
@@ -693,7 +693,7 @@ public class TowersAndPowersTests : EngineTest
         Assert.True(meat.GetComponent<HealthManager>().health < meat.GetComponent<HealthManager>().maxHealth);
     }
 
-    // Job 8: a robot and meats let go on an empty path end once their power's time is up: the robot after 20 s, the
+    // A robot and meats let go on an empty path end once their power's time is up: the robot after 20 s, the
     // meats after 19 s and their upgrade level (3 here).
     [Fact]
     public void PlacedRobotAndMeatsEndAfterTheirPowersTime()
