@@ -1127,8 +1127,8 @@ public class GameManager : MonoBehaviour
         {
 
             Debug.Log("Error reading data in server...!");
+            serverDateTime = System.DateTime.Now;
         }
-        serverDateTime = System.DateTime.Now;
         Debug.Log(serverDateTime);
     }
 

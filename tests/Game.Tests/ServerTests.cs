@@ -107,11 +107,12 @@ public class ServerTests : EngineTest
     }
 
     // The map's GameManager reads the events file through the framework's WebRequest and shows its offers,
-    // discount, news and the newer version.
+    // discount, news and the newer version, and keeps the server's date.
     [Fact]
     public void GameManagerReadsTheEventsFile()
     {
         OS_OnlineClass.ServerUpdate.newMassageIsChecking = false;
+        GameManager.serverDateTime = DateTime.Now;
         OS_OnlineClass.ServerUpdate.lastUpdateDateServer = DateTime.Now; // the map's DailyBonus has the server date
         GameManager gm = Map();
         gm.newMsgSocial = new GameObject[10];
@@ -132,6 +133,9 @@ public class ServerTests : EngineTest
         Assert.True(gm.newMsgSocial[6].activeSelf);
         Assert.True(gm.newMsgSocial[7].activeSelf);
         Assert.Equal(1, OS_OnlineClass.ServerUpdate.forceUpdateID);
+        // The reply's Date, in whole seconds, not the device's clock.
+        Assert.True(Wait(() => GameManager.serverDateTime.Kind != DateTimeKind.Local));
+        Assert.Equal(0, GameManager.serverDateTime.Millisecond);
     }
 
     // With the events file's 20% off red pack 5 (and no cash discount on pack 1), the gem shop shows that
