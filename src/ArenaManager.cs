@@ -566,8 +566,7 @@ public class ArenaManager : MonoBehaviour
 				fightByRevenge.itemsChart = OS_OnlineClass.ArenaMode.RevengeManager.revengeItemsPlayer;
 				
 				// The revenge item chart is only read when it is at least 12 characters long. Each
-				// item takes two values, a type and a count. Items with a count of 0 are hidden,
-				// and itemCheck is stepped back one so the next item reads the same pair again.
+				// item takes two values, a type and a count. Items with a count of 0 are hidden.
 				if(fightByRevenge.itemsChart.Length >= 12)
 				{
 					int itemCheck = -1;
@@ -585,7 +584,6 @@ public class ArenaManager : MonoBehaviour
 						if(mainNumber == 0)
 						{
 							fightByRevenge.itemsManager[ii].itemRoot.SetActive(false);
-							itemCheck--;
 						}
 						else
 						{
